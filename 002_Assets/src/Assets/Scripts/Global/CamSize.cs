@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CamSize :UIBase{
+
+	void Awake () {
+		transform.gameObject.GetComponent<Camera>().orthographicSize = Screen.height/2;
+	}
+}

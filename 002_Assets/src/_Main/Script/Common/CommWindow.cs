@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum HomeForm
+{
+    Null = 0,
+    Castle,
+    Quest,
+    Rank,
+    Shop,
+    Gift,
+}

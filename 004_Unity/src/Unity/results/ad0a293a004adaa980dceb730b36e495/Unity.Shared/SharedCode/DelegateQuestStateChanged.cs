@@ -1,0 +1,4 @@
+namespace Fenvorix
+{
+	public delegate void DelegateQuestStateChanged(QuestInfo info);
+}

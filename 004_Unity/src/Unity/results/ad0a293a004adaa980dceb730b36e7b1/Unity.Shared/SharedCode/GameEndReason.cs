@@ -1,0 +1,9 @@
+namespace Fenvorix
+{
+	public enum GameEndReason
+	{
+		Normal,
+		SelfGiveUp,
+		EnemyGiveUp,
+	}
+}

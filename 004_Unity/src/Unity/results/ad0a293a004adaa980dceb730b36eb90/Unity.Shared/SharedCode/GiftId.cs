@@ -1,0 +1,11 @@
+namespace Fenvorix
+{
+	public enum GiftId
+	{
+		RankAppGift,
+		NewYearGift,
+		ChargeGift,
+		QQGift,
+		maxGift,
+	}
+}

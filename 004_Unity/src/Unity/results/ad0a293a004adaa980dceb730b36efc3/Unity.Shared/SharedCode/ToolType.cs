@@ -1,0 +1,13 @@
+namespace Fenvorix
+{
+	public enum ToolType
+	{
+		KeekCard,
+		HideCard,
+		ChangeCard,
+		ChangeName,
+		Amulet,
+		SkipFight,
+		Max,
+	}
+}
