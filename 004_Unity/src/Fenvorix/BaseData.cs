@@ -33,6 +33,8 @@ namespace Fenvorix
         public static int rankAppAward = 300;
 
         public static int InvalidTopPos = 99999;
+
+        public const int c_HandCardCount = 5;
     }
 
     public class Activity

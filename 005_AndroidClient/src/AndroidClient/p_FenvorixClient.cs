@@ -6,6 +6,13 @@ using Fenvorix;
 
 namespace FenvorixClient
 {
+	// 放弃的原因, 随GiveUp发给服务器
+	public enum GiveUpReason
+	{
+		Normal,
+		TimeOut,
+	}
+
 	public class FightComponent : ClientComponent
 	{
 		public enum ToolRefuseReason
@@ -24,21 +31,21 @@ namespace FenvorixClient
 		{
 			gameData = (GameData)owner.FindComponent("GameData");
 			
-			owner.netConn.AddPacketHandler(Protocol.e_StateChanged, OnPacketStateChanged);
-			owner.netConn.AddPacketHandler(Protocol.e_OpponentInfo, OnPacketEnemyInfo);
-			owner.netConn.AddPacketHandler(Protocol.e_EnemyReady, OnPacketEnemyReady);
-			owner.netConn.AddPacketHandler(Protocol.e_FightBegin, OnPacketFightBegin);
-			owner.netConn.AddPacketHandler(Protocol.e_CardList, OnPacketCardList);
-			owner.netConn.AddPacketHandler(Protocol.e_EnemyShowCards, OnPacketEnemyShowCards);
-			owner.netConn.AddPacketHandler(Protocol.e_EnemyChipIn, OnPacketEnemyChipIn);
-			owner.netConn.AddPacketHandler(Protocol.e_EnemyCardList, OnPacketEnemyCards);
-			owner.netConn.AddPacketHandler(Protocol.e_FightResult, OnPacketFightResult);
-			owner.netConn.AddPacketHandler(Protocol.c_NoEnoughMoneyForRoom, OnPacketNoEnoughMoneyForRoom);
-			owner.netConn.AddPacketHandler(Protocol.c_EnemyEmotion, OnPacketEmotion);
-			owner.netConn.AddPacketHandler(Protocol.e_EnemyLeave, OnPacketEnemyLeave);
-			owner.netConn.AddPacketHandler(Protocol.c_UseToolChangeCard, OnPacketToolChangeCard);
-			owner.netConn.AddPacketHandler(Protocol.c_UseToolKeepCard, OnPacketToolKeekCard);
-			owner.netConn.AddPacketHandler(Protocol.c_UseToolHideCard, OnPacketToolHideCard);
+			owner.netConn.AddPacketHandler((ushort)PacketIdS2C.StateChanged, OnPacketStateChanged);
+			owner.netConn.AddPacketHandler((ushort)PacketIdS2C.EnemyInfo, OnPacketEnemyInfo);
+			owner.netConn.AddPacketHandler((ushort)PacketIdS2C.EnemyReady, OnPacketEnemyReady);
+			owner.netConn.AddPacketHandler((ushort)PacketIdS2C.FightBegin, OnPacketFightBegin);
+			owner.netConn.AddPacketHandler((ushort)PacketIdS2C.CardList, OnPacketCardList);
+			owner.netConn.AddPacketHandler((ushort)PacketIdS2C.EnemyShowCards, OnPacketEnemyShowCards);
+			owner.netConn.AddPacketHandler((ushort)PacketIdS2C.EnemyChipIn, OnPacketEnemyChipIn);
+			owner.netConn.AddPacketHandler((ushort)PacketIdS2C.EnemyCards, OnPacketEnemyCards);
+			owner.netConn.AddPacketHandler((ushort)PacketIdS2C.FightResult, OnPacketFightResult);
+			owner.netConn.AddPacketHandler((ushort)PacketIdS2C.NoEnoughMoneyForCurRoom, OnPacketNoEnoughMoneyForRoom);
+			owner.netConn.AddPacketHandler((ushort)PacketIdS2C.Emotion, OnPacketEmotion);
+			owner.netConn.AddPacketHandler((ushort)PacketIdS2C.EnemyLeave, OnPacketEnemyLeave);
+			owner.netConn.AddPacketHandler((ushort)PacketIdS2C.ToolChangeCard, OnPacketToolChangeCard);
+			owner.netConn.AddPacketHandler((ushort)PacketIdS2C.ToolKeekCard, OnPacketToolKeekCard);
+			owner.netConn.AddPacketHandler((ushort)PacketIdS2C.ToolHideCard, OnPacketToolHideCard);
 		}
 		
 		public bool IsInTutorial()
@@ -57,7 +64,7 @@ namespace FenvorixClient
 				pkE.info.icon = 3;
 				OnPacketEnemyInfo(pkE);
 				OnPacketFightBegin(null);
-				PacketCardList pk = (PacketCardList)Packet.CreateById(Protocol.e_CardList);
+				PacketCardList pk = (PacketCardList)Packet.CreateById((ushort)PacketIdS2C.CardList);
 				pk.cards = new int[Const.c_HandCardCount];
 				pk.cards[0] = Fenvorix.Card.GetCard((int)CardColor.HEI, (int)CardPoint.A);
 				pk.cards[1] = Fenvorix.Card.GetCard((int)CardColor.HEI, (int)CardPoint.K);
@@ -65,7 +72,7 @@ namespace FenvorixClient
 				pk.cards[3] = Fenvorix.Card.GetCard((int)CardColor.HONG, 7);
 				pk.cards[4] = Fenvorix.Card.GetCard((int)CardColor.HONG, 8);
 				OnPacketCardList(pk);
-				gameData.curState = GameState.WaitForStartGame;
+				gameData.curState = GameState.Begin;
 				
 				ChangeToNextState();
 			}
@@ -73,45 +80,45 @@ namespace FenvorixClient
 		public void EndTutorial()
 		{
 			inTutorial = false;
-			PacketSimple pk = (PacketSimple)Packet.CreateById(Protocol.c_EndTutorial);
+			PacketSimple pk = (PacketSimple)Packet.CreateById((ushort)PacketIdC2S.FinishTutorial);
 			owner.netConn.SendPacket(pk);
 		}
 
 		public void FindTable()
 		{
-			PacketSimple pk = (PacketSimple)Packet.CreateById(Protocol.c_FindTable);
+			PacketSimple pk = (PacketSimple)Packet.CreateById((ushort)PacketType.FindTable);
 			owner.netConn.SendPacket(pk);
 		}		
 		public void Ready()
 		{
 			if(inTutorial)
 				return;
-			PacketSimple pk = (PacketSimple)Packet.CreateById(Protocol.c_Ready);
+			PacketSimple pk = (PacketSimple)Packet.CreateById((ushort)PacketType.Ready);
 			owner.netConn.SendPacket(pk);
 		}
 		public void ChipIn(int num)
 		{
-			PacketSimple pk = (PacketSimple)Packet.CreateById(Protocol.c_ChipIn);
+			PacketSimple pk = (PacketSimple)Packet.CreateById((ushort)PacketIdC2S.ChipIn);
 			pk.num = num;
 
-			if (gameData.curState == GameState.ReadyForChipInPhase1)
+			if (gameData.curState == GameState.Deal1)
 			{
 				gameData.myState.chipIn1 = num;
 			}
-			else if (gameData.curState == GameState.ReadyForChipInPhase2)
+			else if (gameData.curState == GameState.Deal2)
 			{
 				gameData.myState.chipIn2 = num;
 			}
 				
 			if(inTutorial)
 			{
-				PacketSimple tempPk = (PacketSimple)Packet.CreateById(Protocol.e_EnemyChipIn);
+				PacketSimple tempPk = (PacketSimple)Packet.CreateById((ushort)PacketIdS2C.EnemyChipIn);
 				tempPk.num = num;
 				OnPacketEnemyChipIn(tempPk);
 				
-				if(gameData.curState == GameState.ReadyForChipInPhase2)
+				if(gameData.curState == GameState.Deal2)
 				{
-					PacketCardList tempPk2 = (PacketCardList)Packet.CreateById(Protocol.e_EnemyCardList);
+					PacketCardList tempPk2 = (PacketCardList)Packet.CreateById((ushort)PacketIdS2C.EnemyCards);
 					tempPk2.cards = new int[Const.c_HandCardCount];
 					tempPk2.cards[0] = Fenvorix.Card.GetCard((int)CardColor.HEI, 7);
 					tempPk2.cards[1] = Fenvorix.Card.GetCard((int)CardColor.HEI, 8);
@@ -120,10 +127,10 @@ namespace FenvorixClient
 					tempPk2.cards[4] = Fenvorix.Card.GetCard((int)CardColor.MEI, (int)CardPoint.Q);
 					OnPacketEnemyCards(tempPk2);
 		
-					PacketFightResult tempPk3 = (PacketFightResult)Packet.CreateById(Protocol.e_FightResult);
+					PacketFightResult tempPk3 = (PacketFightResult)Packet.CreateById((ushort)PacketIdS2C.FightResult);
 					tempPk3.winWager = 128;
 					tempPk3.reason = 0;
-					tempPk3.itemType = (int)ToolType.KeepCard;
+					tempPk3.itemType = (int)ToolType.KeekCard;
 					tempPk3.itemCount = 3;
 					OnPacketFightResult(tempPk3);
 				}
@@ -139,56 +146,56 @@ namespace FenvorixClient
 			PacketSimple tempPk = new PacketSimple();
 			switch(gameData.curState)
 			{
-				case GameState.WaitForStartGame:
-					tempPk.num = (int)GameState.ReadyForChipInPhase1;
+				case GameState.Begin:
+					tempPk.num = (int)GameState.Deal1;
 					break;
-				case GameState.ReadyForChipInPhase1:
-					tempPk.num = (int)GameState.WaitForShowCards;
-					break;
-					
-				case GameState.WaitForChipInPhase1:
-					tempPk.num = (int)GameState.WaitForShowCards;
-					break;
-				case GameState.WaitForShowCards:
-					tempPk.num = (int)GameState.ChipInResult1;
-					break;
-				case GameState.ChipInResult1:
-					tempPk.num = (int)GameState.ReadyForChipInPhase2;
+				case GameState.Deal1:
+					tempPk.num = (int)GameState.ChangeCard;
 					break;
 					
-				case GameState.WaitForChipInPhase2:
-					tempPk.num = (int)GameState.ChipInResult2;
+				case GameState.Follow1:
+					tempPk.num = (int)GameState.ChangeCard;
 					break;
-				case GameState.ReadyForChipInPhase2:
-					tempPk.num = (int)GameState.ChipInResult2;
+				case GameState.ChangeCard:
+					tempPk.num = (int)GameState.ShowCard;
+					break;
+				case GameState.ShowCard:
+					tempPk.num = (int)GameState.Deal2;
 					break;
 					
-				case GameState.ChipInResult2:
-					tempPk.num = (int)GameState.Result;
+				case GameState.Follow2:
+					tempPk.num = (int)GameState.ShowResult;
+					break;
+				case GameState.Deal2:
+					tempPk.num = (int)GameState.ShowResult;
+					break;
+					
+				case GameState.ShowResult:
+					tempPk.num = (int)GameState.Over;
 					break;
 			}
 			OnPacketStateChanged(tempPk);
 		}
 		public void Follow()
 		{
-			if (gameData.curState == GameState.WaitForChipInPhase1)
+			if (gameData.curState == GameState.Follow1)
 			{
 				gameData.myState.chipIn1 = gameData.enemyState.chipIn1;
 			}
-			else if (gameData.curState == GameState.WaitForChipInPhase2)
+			else if (gameData.curState == GameState.Follow2)
 			{
 				gameData.myState.chipIn2 = gameData.enemyState.chipIn2;
 			}
 				
-			PacketSimple pk = (PacketSimple)Packet.CreateById(Protocol.c_Follow);
+			PacketSimple pk = (PacketSimple)Packet.CreateById((ushort)PacketIdC2S.Follow);
 			owner.netConn.SendPacket(pk);
 		}
 		public void GiveUp(GiveUpReason reason)
 		{
-			PacketSimple pk = (PacketSimple)Packet.CreateById(Protocol.c_GiveUp);
+			PacketSimple pk = (PacketSimple)Packet.CreateById((ushort)PacketIdC2S.GiveUp);
 			pk.num = (int)reason;
 			owner.netConn.SendPacket(pk);
-			gameData.curState = GameState.ChipInResult2;
+			gameData.curState = GameState.ShowResult;
 		}
 		// 换牌
 		public void ChangeCards(List<int> cardsSel)
@@ -201,7 +208,7 @@ namespace FenvorixClient
 			}
 			
 			gameData.myState.cardChanged = true;
-			PacketCardList pk = (PacketCardList)Packet.CreateById(Protocol.c_ChangeCard);
+			PacketCardList pk = (PacketCardList)Packet.CreateById((ushort)PacketIdC2S.ChangeCards);
 			pk.cards = newCards;
 			
 			if(inTutorial)
@@ -229,12 +236,12 @@ namespace FenvorixClient
 			}
 			
 			gameData.myState.SetShowCards(showedCards);
-			PacketCardList pk = (PacketCardList)Packet.CreateById(Protocol.c_ShowCard);
+			PacketCardList pk = (PacketCardList)Packet.CreateById((ushort)PacketIdC2S.ShowCards);
 			pk.cards = gameData.myState.showCards;
 			
 			if(inTutorial)
 			{
-				PacketEnemyShowCardList tempPk = (PacketEnemyShowCardList)Packet.CreateById(Protocol.e_EnemyShowCards);
+				PacketEnemyShowCardList tempPk = (PacketEnemyShowCardList)Packet.CreateById((ushort)PacketIdS2C.EnemyShowCards);
 				tempPk.cards = new int[3];
 				tempPk.cardsIdx = new int[3];
 				tempPk.cards[0] = Fenvorix.Card.GetCard((int)CardColor.HEI, 7);
@@ -257,13 +264,13 @@ namespace FenvorixClient
 				EndTutorial();
 				return;
 			}
-			PacketSimple pk = (PacketSimple)Packet.CreateById(Protocol.c_ShowResult);
+			PacketSimple pk = (PacketSimple)Packet.CreateById((ushort)PacketIdC2S.ShowResultFinished);
 			owner.netConn.SendPacket(pk);
 		}
 		
 		int RndGen(int maxV)
 		{
-			return Timer.rand.Next(maxV);
+			return Li.OnlineGame.Timer.rand.Next(maxV);
 		}
 
 		void OnPacketFightBegin(Packet pk)
@@ -316,7 +323,7 @@ namespace FenvorixClient
 		void OnPacketEnemyChipIn(Packet pk)
 		{
 			PacketSimple pk2 = (PacketSimple)pk;
-			if (gameData.curState == GameState.ReadyForChipInPhase1)
+			if (gameData.curState == GameState.Deal1)
 			{
 				gameData.enemyState.chipIn1 = pk2.num;
 				if (gameData.enemyState.chipIn1 != gameData.myState.chipIn1)
@@ -327,11 +334,11 @@ namespace FenvorixClient
 					}
 				}
 			}
-			else if (gameData.curState == GameState.WaitForChipInPhase1)
+			else if (gameData.curState == GameState.Follow1)
 			{
 				gameData.enemyState.chipIn1 = pk2.num;
 			}
-			else if (gameData.curState == GameState.ReadyForChipInPhase2)
+			else if (gameData.curState == GameState.Deal2)
 			{
 				gameData.enemyState.chipIn2 = pk2.num;
 				if (gameData.enemyState.chipIn2 != gameData.myState.chipIn2)
@@ -342,7 +349,7 @@ namespace FenvorixClient
 					}
 				}
 			}
-			else if (gameData.curState == GameState.WaitForChipInPhase2)
+			else if (gameData.curState == GameState.Follow2)
 			{
 				gameData.enemyState.chipIn2 = pk2.num;
 			}
@@ -381,7 +388,7 @@ namespace FenvorixClient
 		}
 		public void SendEmotion(int emotionIdx)
 		{
-			PacketSimple pk2 = (PacketSimple)Packet.CreateById(Protocol.c_Emotion);
+			PacketSimple pk2 = (PacketSimple)Packet.CreateById((ushort)PacketIdC2S.Emotion);
 			pk2.num = emotionIdx;
 			owner.netConn.SendPacket(pk2);
 		}
@@ -397,10 +404,10 @@ namespace FenvorixClient
 			if(inTutorial)
 				return;
 			cardIndex %= Const.c_HandCardCount;
-			Packet2Int pk = (Packet2Int)Packet.CreateById(Protocol.c_UseTool);
+			Packet2Int pk = (Packet2Int)Packet.CreateById((ushort)PacketIdC2S.UseTool);
 			pk.num1 = (int)tool;
 			pk.num2 = cardIndex;
-			if(tool != ToolType.KeepCard)
+			if(tool != ToolType.KeekCard)
 			{
 				pk.num2 = gameData.myState.cards[cardIndex];
 			}
@@ -416,13 +423,13 @@ namespace FenvorixClient
 			switch(toolType)
 			{
 			case ToolType.HideCard:
-				if (gameData.curState != GameState.ChipInResult1)
+				if (gameData.curState != GameState.ShowCard)
 					return ToolRefuseReason.WrongState;
 				if (targetCard >= Const.c_HandCardCount)
 					return ToolRefuseReason.WrongCard;
 				break;
-			case ToolType.KeepCard:
-				if(gameData.curState != GameState.ReadyForChipInPhase2 && gameData.curState != GameState.WaitForChipInPhase2)
+			case ToolType.KeekCard:
+				if(gameData.curState != GameState.Deal2 && gameData.curState != GameState.Follow2)
 					return ToolRefuseReason.WrongState;
 				if(targetCard < Const.c_HandCardCount)
 					return ToolRefuseReason.WrongCard;
@@ -434,7 +441,7 @@ namespace FenvorixClient
 				}
 				break;
 			case ToolType.ChangeCard:
-				if((int)gameData.curState >= (int)GameState.ChipInResult2)
+				if((int)gameData.curState >= (int)GameState.ShowResult)
 					return ToolRefuseReason.WrongState;
 				if(targetCard >= Const.c_HandCardCount)
 					return ToolRefuseReason.WrongCard;
@@ -459,8 +466,8 @@ namespace FenvorixClient
 			{
 				gameData.enemyState.keekedCard = tempPk.num2;
 				gameData.enemyState.cards[tempPk.num1] = tempPk.num2;
-				gameData.info.toolsRemain[(int)ToolType.KeepCard]--;
-				toolUsed[(int)ToolType.KeepCard] = 1;
+				gameData.info.toolsRemain[(int)ToolType.KeekCard]--;
+				toolUsed[(int)ToolType.KeekCard] = 1;
 				((FenvorixGameClient)owner).view.OnEnemyCardKeeked(tempPk.num1, tempPk.num2);
 			}
 		}

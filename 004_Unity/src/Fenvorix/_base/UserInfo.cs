@@ -585,9 +585,7 @@ namespace Fenvorix
             }
         }
 
-        public delegate void BuyToolDelegate(UserInfo userInfo, ToolType tool);
-
-        public bool BuyTool(int idx, BuyToolDelegate callback)
+        public bool BuyTool(int idx, BuyToolDelegate callback = null)
         {
             deltaGold = 0;
             deltaMoney = 0;

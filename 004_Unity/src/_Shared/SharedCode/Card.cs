@@ -24,6 +24,25 @@ namespace Fenvorix
 		maxType,
 	}
 
+	// 花色, 同上
+	public enum CardColor
+	{
+		MEI = 0,	// 梅花
+		FANG,		// 方块
+		HONG,		// 红桃
+		HEI,		// 黑桃
+	}
+
+	// 牌面 10 ~ A
+	public enum CardPoint
+	{
+		T = 10,
+		J,
+		Q,
+		K,
+		A,
+	}
+
 
 	public delegate int RandomGeneratorUInt (int maxValue);
 
@@ -134,7 +153,10 @@ namespace Fenvorix
 					}
 				}
 			}
-			if (count == 3) {
+			if (count == 6) {
+				cv.cardsType = CardsType.FourOfKind;
+				cv.value1 = CardValue(cards[2]);
+			} else if (count == 3) {
 				cv.cardsType = CardsType.ThreeOfKind;
 				cv.value1 = CardValue(cards[2]);
 			} else if (count == 1) {

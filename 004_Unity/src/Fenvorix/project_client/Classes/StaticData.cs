@@ -165,7 +165,7 @@ namespace Fenvorix
 					{
 						if( info.GetQuestProgressValue(questInfo) >= questInfo.targetValue )
 						{
-							return info.SetQuestState(questInfo.id, questInfo.type == 1 ? QuestState.Awarded : QuestState.Finished );
+							return info.SetQuestState(questInfo.id, questInfo.type == 1 ? QuestState.AwardReceived : QuestState.Finished );
 						}
 						return info.SetQuestState(questInfo.id, QuestState.NotFinished);
 					}
@@ -174,7 +174,7 @@ namespace Fenvorix
 					{
 						if( info.GetQuestProgressValue(questInfo) <= questInfo.targetValue )
 						{
-							return info.SetQuestState(questInfo.id, questInfo.type == 1 ? QuestState.Awarded : QuestState.Finished );
+							return info.SetQuestState(questInfo.id, questInfo.type == 1 ? QuestState.AwardReceived : QuestState.Finished );
 						}
 						return info.SetQuestState( questInfo.id, QuestState.NotFinished );
 					}

@@ -34,22 +34,22 @@ namespace FenvorixClient
                 toplists[i].listType = i;
                 toplists[i].datetime = 0;
             }
-            owner.netConn.AddPacketHandler(ServerPackets.UserInfo, new PacketHandler(OnPkgUserInfo));
-            owner.netConn.AddPacketHandler(ServerPackets.CastleProduct, new PacketHandler(OnPkgCastleProduct));
-            owner.netConn.AddPacketHandler(ServerPackets.GoldInfo, new PacketHandler(OnPkgGoldInfo));
-            owner.netConn.AddPacketHandler(ServerPackets.MoneyInfo, new PacketHandler(OnPkgMoneyInfo));
-            owner.netConn.AddPacketHandler(ServerPackets.EnemyMoney, new PacketHandler(OnPacketEnemyMoney));
-            owner.netConn.AddPacketHandler(ServerPackets.ResultCharge, new PacketHandler(OnPkgChargeRes));
-            owner.netConn.AddPacketHandler(ServerPackets.Toplist, new PacketHandler(OnPkgTopList));
-            owner.netConn.AddPacketHandler(ServerPackets.Alms, new PacketHandler(OnPkgAlms));
-            owner.netConn.AddPacketHandler(ServerPackets.PosInList, new PacketHandler(OnPkgPosInList));
-            owner.netConn.AddPacketHandler(ServerPackets.Bulletin, new PacketHandler(OnPkgBulletin));
-            owner.netConn.AddPacketHandler(ServerPackets.QuestState, new PacketHandler(OnPkgQuestState));
-            owner.netConn.AddPacketHandler(ServerPackets.QuestAward, new PacketHandler(OnPkgQuestAward));
-            owner.netConn.AddPacketHandler(ServerPackets.GiftReceived, new PacketHandler(OnPkgGiftReceived));
+            owner.netConn.AddPacketHandler((ushort)PacketIdS2C.UserInfo, new PacketHandler(OnPkgUserInfo));
+            owner.netConn.AddPacketHandler((ushort)PacketIdS2C.CastleProduct, new PacketHandler(OnPkgCastleProduct));
+            owner.netConn.AddPacketHandler((ushort)PacketIdS2C.GoldInfo, new PacketHandler(OnPkgGoldInfo));
+            owner.netConn.AddPacketHandler((ushort)PacketIdS2C.MoneyInfo, new PacketHandler(OnPkgMoneyInfo));
+            owner.netConn.AddPacketHandler((ushort)PacketIdS2C.EnemyMoneyInfo, new PacketHandler(OnPacketEnemyMoney));
+            owner.netConn.AddPacketHandler((ushort)PacketIdS2C.ChargeRes, new PacketHandler(OnPkgChargeRes));
+            owner.netConn.AddPacketHandler((ushort)PacketIdS2C.Toplist, new PacketHandler(OnPkgTopList));
+            owner.netConn.AddPacketHandler((ushort)PacketIdS2C.BaseAlms, new PacketHandler(OnPkgAlms));
+            owner.netConn.AddPacketHandler((ushort)PacketIdS2C.PosInList, new PacketHandler(OnPkgPosInList));
+            owner.netConn.AddPacketHandler((ushort)PacketIdS2C.Bulletin, new PacketHandler(OnPkgBulletin));
+            owner.netConn.AddPacketHandler((ushort)PacketIdS2C.QuestState, new PacketHandler(OnPkgQuestState));
+            owner.netConn.AddPacketHandler((ushort)PacketIdS2C.QuestAward, new PacketHandler(OnPkgQuestAward));
+            owner.netConn.AddPacketHandler((ushort)PacketIdS2C.GiftReceived, new PacketHandler(OnPkgGiftReceived));
 
-            owner.netConn.AddPacketHandler(ServerPackets.OnlineCount, new PacketHandler(OnPkgOnlineCount));
-            owner.netConn.AddPacketHandler(ServerPackets.TableList, new PacketHandler(OnPkgTableList));
+            owner.netConn.AddPacketHandler((ushort)PacketIdGM.OnlineCount, new PacketHandler(OnPkgOnlineCount));
+            owner.netConn.AddPacketHandler((ushort)PacketIdGM.TableList, new PacketHandler(OnPkgTableList));
             
         }
 
@@ -57,7 +57,7 @@ namespace FenvorixClient
         {
             if(info.BuyTool(idxInToolList))
             {
-                PacketSimple pk = (PacketSimple)Packet.CreateById(ClientPackets.BuyTool);
+                PacketSimple pk = (PacketSimple)Packet.CreateById((ushort)PacketIdC2S.BuyTool);
                 pk.num = idxInToolList;
                 owner.netConn.SendPacket(pk);
                 return true;
@@ -81,7 +81,7 @@ namespace FenvorixClient
             QuestInfo quest = StaticData.dictQuest[questId];
             if(info.GetQuestAward(quest))
             {
-                PacketSimple pk = (PacketSimple)Packet.CreateById(ClientPackets.QuestAward);
+                PacketSimple pk = (PacketSimple)Packet.CreateById((ushort)PacketIdC2S.GetQuestAward);
                 pk.num = questId;
                 owner.netConn.SendPacket(pk); 
                 return true;
@@ -112,7 +112,7 @@ namespace FenvorixClient
             if(info.Gold2Money(type))
             {
                 StaticData.RecalcAllQuestState(info, null);
-                PacketSimple pk = (PacketSimple)Packet.CreateById(ClientPackets.Gold2Money);
+                PacketSimple pk = (PacketSimple)Packet.CreateById((ushort)PacketIdC2S.Gold2Money);
                 pk.num = type;
                 owner.netConn.SendPacket(pk);
                 return true;
@@ -122,20 +122,20 @@ namespace FenvorixClient
         // 向服务器要求当前体力
         public void GetCastleProduct()
         {
-            PacketSimple pk = (PacketSimple)Packet.CreateById(ClientPackets.GetCastleProduct);
+            PacketSimple pk = (PacketSimple)Packet.CreateById((ushort)PacketIdC2S.GetCastleProduct);
             owner.netConn.SendPacket(pk);
             castleProduct = 0;
         }
         // 升级Castle
-        public bool UpgradeCastle(bool bUseGold)
+        public bool UpgradeCastle(bool bUseGold = false)
         {
             if (info.UpgradeLevel(bUseGold))
             {
-                PacketSimple pk = (PacketSimple)Packet.CreateById(ClientPackets.UpgradeCastle);
+                PacketSimple pk = (PacketSimple)Packet.CreateById((ushort)PacketIdC2S.UpgradeCastle);
                 pk.num = bUseGold ? 1 : 0;
                 owner.netConn.SendPacket(pk);
                 Bulletin bul = new Bulletin();
-                bul.id = BulletinId.UpgradeCastle;
+                bul.id = (int)BulletinId.UpgradeCastle;
                 bul.strparam = info.nickName;
                 bul.nParam = info.level;
                 BulletinBoard.AddToFirst(bul);
@@ -143,15 +143,15 @@ namespace FenvorixClient
             }
             return false;
         }
-        public bool UpgradeRank(bool bUseGold)
+        public bool UpgradeRank(bool bUseGold = false)
         {
             if (info.UpgradeRank(bUseGold))
             {
-                PacketSimple pk = (PacketSimple)Packet.CreateById(ClientPackets.UpgradeRank);
+                PacketSimple pk = (PacketSimple)Packet.CreateById((ushort)PacketIdC2S.UpgradeRank);
                 pk.num = bUseGold ? 1 : 0;
                 owner.netConn.SendPacket(pk);
                 Bulletin bul = new Bulletin();
-                bul.id = BulletinId.UpgradeRank;
+                bul.id = (int)BulletinId.UpgradeRank;
                 bul.strparam = info.nickName;
                 bul.nParam = info.rank;
                 BulletinBoard.AddToFirst(bul);
@@ -177,15 +177,15 @@ namespace FenvorixClient
 
         public void SetRoleInfo(int icon, string nickName)
         {
-            PacketSetRoleInfo sri = (PacketSetRoleInfo)Packet.CreateById(ClientPackets.SetRoleInfo);
+            PacketSetRoleInfo sri = (PacketSetRoleInfo)Packet.CreateById((ushort)PacketIdC2S.SetRoleInfo);
             sri.icon = icon;
             sri.nickName = nickName;
             owner.netConn.SendPacket(sri);
             info.icon = Convert.ToByte(icon);
             info.nickName = nickName;
             // 使用第一次改名卡
-            if (info.toolsRemain[2] > 0)
-                info.toolsRemain[2]--;
+            if (info.toolsRemain[(int)ToolType.ChangeName] > 0)
+                info.toolsRemain[(int)ToolType.ChangeName]--;
         }
 
         public override bool CanEnterRoom(int roomId)
@@ -211,7 +211,7 @@ namespace FenvorixClient
                     info.combo = info.curComboWin;
                 // 如果赢了大牌型，统计一下
                 if ((int)cv.cardsType >= 3)
-                    info.winWithType[CardsType.Bomb - cv.cardsType]++;
+                    info.winWithType[CardsType.StraightFlush - cv.cardsType]++;
             }
             else
             {
@@ -236,7 +236,7 @@ namespace FenvorixClient
                     bul.nParam = m;
                     BulletinBoard.AddToFirst(bul);
                 }
-                if(cv.cardsType == CardsType.Bomb)
+                if(cv.cardsType == CardsType.StraightFlush)
                 {
                     Bulletin bul = new Bulletin();
                     bul.id = 8;
@@ -244,7 +244,7 @@ namespace FenvorixClient
                     bul.nParam = 0;
                     BulletinBoard.AddToFirst(bul);
                 }
-                if(cv.cardsType == CardsType.FiveSameValue)
+                if(cv.cardsType == CardsType.FourOfKind)
                 {
                     Bulletin bul = new Bulletin();
                     bul.id = 7;
@@ -264,7 +264,7 @@ namespace FenvorixClient
 
         public void Charge(IapPurchaseInfo iapInfo)
         {
-            var pk = (PacketCharge)Packet.CreateById(ClientPackets.Charge);
+            var pk = (PacketCharge)Packet.CreateById((ushort)PacketIdC2S.Charge);
             pk.purchaseInfo = iapInfo;
             owner.netConn.SendPacket(pk);
         }
@@ -301,7 +301,7 @@ namespace FenvorixClient
         {
             if (toplists[listType].toplist == null || toplists[listType].Expired())
             {
-                var pk = (PacketSimple)Packet.CreateById(ClientPackets.GetToplist);
+                var pk = (PacketSimple)Packet.CreateById((ushort)PacketIdC2S.TopList);
                 pk.num = listType;
                 owner.netConn.SendPacket(pk);
                 return;
@@ -314,7 +314,7 @@ namespace FenvorixClient
         }
         public void GetAlms()
         {
-            var pk = (PacketSimple)Packet.CreateById(ClientPackets.GetAlms);
+            var pk = (PacketSimple)Packet.CreateById((ushort)PacketIdC2S.GetBaseAlms);
             owner.netConn.SendPacket(pk);
         }
         void OnPkgPosInList(Packet pk)
@@ -326,7 +326,7 @@ namespace FenvorixClient
         // 获取在某排行榜里的位置
         public void QueryPosInToplist(int listType)
         {
-            var pk = (PacketSimple)Packet.CreateById(ClientPackets.GetPosInList);
+            var pk = (PacketSimple)Packet.CreateById((ushort)PacketIdC2S.GetSelfPos);
             pk.num = listType;
             owner.netConn.SendPacket(pk);
         }
@@ -345,29 +345,29 @@ namespace FenvorixClient
         public QuestState GetGiftState(GiftId giftId)
         {
             if (info.GiftReceived(giftId))
-                return QuestState.Awarded;
+                return QuestState.AwardReceived;
             switch(giftId)
             {
-                case GiftId.InitTools:
-                    return QuestState.Accomplished;
-                case GiftId.RankThisApp:
+                case GiftId.NewYearGift:
+                    return QuestState.Finished;
+                case GiftId.RankAppGift:
                     if (rankThisApp)
-                        return QuestState.Accomplished;
+                        return QuestState.Finished;
                     break;
-                case GiftId.FirstCharge:
+                case GiftId.ChargeGift:
                     if (info.chargeTimes > 0)
-                        return QuestState.Accomplished;
+                        return QuestState.Finished;
                     break;
                 default:
                     break;
             }
-            return QuestState.Pending;
+            return QuestState.NotFinished;
         }
         public void GetGift(GiftId giftId)
         {
             if(!info.GiftReceived(giftId))
             {
-                var pk = (PacketSimple)Packet.CreateById(ClientPackets.ReceiveGift);
+                var pk = (PacketSimple)Packet.CreateById((ushort)PacketIdC2S.GetGift);
                 pk.num = (int)giftId;
                 owner.netConn.SendPacket(pk);
                 info.GetGift(giftId);
@@ -379,9 +379,9 @@ namespace FenvorixClient
             PacketQuestState pks = (PacketQuestState)pk;
             info.SetQuestState(pks.questId, pks.newState);
             info.ReclacQuestList();
-            if (pks.newState == QuestState.Accomplished)
+            if (pks.newState == QuestState.Finished)
                 (owner as FenvorixGameClient).view.OnQuestFinished(pks.questId);
-            else if (pks.newState == QuestState.Awarded)
+            else if (pks.newState == QuestState.AwardReceived)
             {
                 info.waitShowAward.Add(pks.questId);
                 (owner as FenvorixGameClient).view.OnQuestAward(pks.questId);
@@ -399,8 +399,8 @@ namespace FenvorixClient
             GiftId giftId = (GiftId)pks.num;
             switch(giftId)
             {
-                case GiftId.InitTools: info.AddTools(3);break;
-                case GiftId.FirstCharge:info.AddTools(5);break;
+                case GiftId.NewYearGift: info.AddTools(3);break;
+                case GiftId.ChargeGift:info.AddTools(5);break;
             }
             (owner as FenvorixGameClient).view.OnGiftReceived(giftId);
         }
@@ -432,6 +432,19 @@ namespace FenvorixClient
             PacketChat pc = (PacketChat)pk;
             (owner as FenvorixGameClient).view.OnChatMsg(pc.speakerName, pc.content);
         }
+    }
+
+    // 充值结果(resCode)
+    public class ChargeResult
+    {
+        public const int Success = 0;
+    }
+
+    // 排行榜类型, 同TopListInfo.listType
+    public enum TopListType
+    {
+        toplIST_MONEY = 0,
+        toplIST_WIN = 1,
     }
 
     public class FenvorixGameClient : GameClient
