@@ -1,5 +1,6 @@
 using UnityEngine;
 using FenvorixClient;
+using Li.OnlineGame.Client;
 using System.Runtime.InteropServices;
 using System;
 using System.IO;

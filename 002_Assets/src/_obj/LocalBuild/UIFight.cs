@@ -932,7 +932,7 @@ public class UIFight: BaseScene
 					value2 = 27;
 				}
 				
-				InfoBox.Show(gameData.enemyInfo, new Vector3(120, value2, -40) );
+				InfoBox.Show(gameData.enemyInfo, new Vector3(120, value2, -40), false );
 			}
 			else if( ptr.hitInfo.collider.gameObject.name == "helpBtn" )
 			{

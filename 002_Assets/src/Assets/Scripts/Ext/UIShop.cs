@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Fenvorix;
 
 
 public class UIShop : HomeForms {

@@ -346,6 +346,19 @@ public enum StringName
     GainFightRankNo,  //解锁第1层无限获取魔钻的奖励，可人工创建条目。
 
     FinishTutorial, //完成新手任务获得
+    ServerInMaintenance,//308
+    GameVerUpdateTip,
+    TipRewardWaiting,
+    StrDiamond,
+    StrBird,
+    Item0Name,//313-317: names of the 5 tools in the shop
+    Item0Info = 318,//318-322: their descriptions
+    ToolName = 323,//323-325: keek, hide, change
+    ToolDesc = 326,//326-328
+    CanUseInCheatTime = 329,//329-331
+    Disc20 = NineDicount,//5 discount labels
+    C = Kninght,//rank names
+    Software = YueShi,//item names
     EnemyUseWeek = 340,//对手使用了魔法削弱
     EnemyUseHide, //对手使用了魔法隐蔽
     EnemyUseChange, //对手使用了魔法变更

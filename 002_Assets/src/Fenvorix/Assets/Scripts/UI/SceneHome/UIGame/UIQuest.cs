@@ -81,7 +81,7 @@ public class UIQuest : HomeForms
             {
                 str = str.Substring(9, str.Length - 9);
                 int idx = Convert.ToInt32(str);
-                MedalInfo.Show(Vector3.zero, idx, false);
+                MedalInfo.Show(Vector3.zero, idx, false, null, null, false);
             }
         }
     }
@@ -150,12 +150,12 @@ public class UIQuest : HomeForms
             else if (info.targetType == Fenvorix.QuestTargetType.MedalCount)
             {
                 MsgBox_HomeInfo.Show(new string[] { "\n" + Data.GetStringName(144) },
-                                      LoadShopAndDestroySelf, null, Data.GetStringName(119));
+                                      LoadShopAndDestroySelf, null, Data.GetStringName(119), false);
             }
             else if (info.targetType == Fenvorix.QuestTargetType.CardCount)
             {
                 MsgBox_HomeInfo.Show(new string[] { "\n\n" + Data.GetStringName(112) },
-                                      LoadShopAndDestroySelf, null, Data.GetStringName(103));
+                                      LoadShopAndDestroySelf, null, Data.GetStringName(103), false);
             }
         }
     }

@@ -1,0 +1,3 @@
+// Stands in for the examples namespace of EZ GUI, which UIFight imports and uses nothing from.
+namespace EZ_GUI_Example {
+}
