@@ -162,9 +162,7 @@ public class UIHome : BaseScene
 
     private void ShowBuffInfo()
     {
-        int num = this.userData.info.AmuletRemainString().IndexOf('.');
-        string s = this.userData.info.AmuletRemainString().Substring(0, num);
-        int num2 = Convert.ToInt32(s) + 1;
+        int num2 = (this.userData.info.dtAmuletExpire - DateTime.UtcNow).Days + 1;
         string[] content = new string[]
 		{
 			Data.GetStringName(StringName.Guard, null),
@@ -222,7 +220,7 @@ public class UIHome : BaseScene
     private void OnQuestAward(int questId)
     {
         QuestInfo questInfo = StaticData.dictQuest[questId];
-        if (questInfo.targetType == QuestTargetType.Level)
+        if (questInfo.targetType == QuestTargetType.CastleLevel)
         {
             base.Invoke("ShowMedalInfo", 3f);
         }
@@ -250,7 +248,7 @@ public class UIHome : BaseScene
 
     private void CheckUserIsFirstPlayer()
     {
-        if (this.userData.info.GetQuestState(69) == QuestState.Div)
+        if (this.userData.info.GetQuestState(69) == QuestState.NotFinished)
         {
             MsgBoxMgr.Show(MsgBoxType.Home_NormalInfo, new string[]
 			{

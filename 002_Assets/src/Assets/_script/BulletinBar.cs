@@ -76,39 +76,39 @@ public class BulletinBar : MonoBehaviour
 		BulletinId id = (BulletinId)bul.id;
 		switch(id) 
 		{
-		case BulletinId.BulletinMsg:
+		case BulletinId.Invalid:
 			str = bul.strparam;
 			break;
-		case BulletinId.NewSuperData:			
+		case BulletinId.UpgradeCastle:			
 			str = Data.GetStringName(151, bul.strparam);
 			str = str.Replace("[I]", (bul.nParam + 1).ToString());
 			break;
-		case BulletinId.SuperCourse:
+		case BulletinId.UpgradeRank:
 			str = Data.GetStringName(150, bul.strparam);
 			str = str.Replace("[I]", Data.GetStringName(35 + bul.nParam));
 			break;
-		case BulletinId.BigWin:
+		case BulletinId.FullWin3:
 			str = Data.GetStringName(148, bul.strparam);
 			str = str.Replace("[I]", bul.nParam.ToString());
 			break;
-		case BulletinId.MasterLevel:
+		case BulletinId.FullWin4:
 			str = Data.GetStringName(149, bul.strparam);
 			str = str.Replace("[I]", bul.nParam.ToString());
 			break;
-		case BulletinId.WorldBoss:
+		case BulletinId.LuckyGold:
 			str = Data.GetStringName(146, bul.strparam);
 			break;
-		case BulletinId.GloryBoss:
+		case BulletinId.LuckMoney:
 			str = Data.GetStringName(147, bul.strparam);
 			break;
-		case BulletinId.GloryBossDamage:
+		case BulletinId.WinWithFour:
 			str = Data.GetStringName(152, bul.strparam);
 			str = str.Replace("[I]", Card.CardValueName(bul.nParam));
 			break;
-		case BulletinId.GloryBossKill:
+		case BulletinId.WinWithStraight:
 			str = Data.GetStringName(153, bul.strparam);
 			break;
-		case BulletinId.AdviceGate:
+		case BulletinId.GainAward:
 			str = Data.GetStringName(154, bul.strparam);
 			QuestInfo gateInfo = StaticData.dictQuest[bul.nParam];
 			str = str.Replace("[I]", Data.GetStringName(gateInfo.iconName));

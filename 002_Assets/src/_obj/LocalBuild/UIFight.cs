@@ -289,11 +289,11 @@ public class UIFight: BaseScene
 
 		for(int i = 0; i < selfCards.Length; i++)
 		{
-			if(fc.CanUseTool(type, i) == FightComponent.ToolRefuseReason.None && type != ToolType.ToolWu)
+			if(fc.CanUseTool(type, i) == FightComponent.ToolRefuseReason.CanUse && type != ToolType.KeekCard)
 			{
 				ShowEffectOnCard(selfCards[i].gameObject);
 			}
-			else if(type == ToolType.ToolWu && fc.CanUseTool(type, 5 + i) == FightComponent.ToolRefuseReason.None && enemyCards[i].IsBack())
+			else if(type == ToolType.KeekCard && fc.CanUseTool(type, 5 + i) == FightComponent.ToolRefuseReason.CanUse && enemyCards[i].IsBack())
 			{		
 				ShowEffectOnCard(enemyCards[i].gameObject);
 			}
@@ -322,7 +322,7 @@ public class UIFight: BaseScene
 	{
 		ToolType type = GetToolTypeWithId(useToolID);
 		FightComponent.ToolRefuseReason flag = fc.CanUseTool(type, useCardId);
-		if(flag == FightComponent.ToolRefuseReason.None)
+		if(flag == FightComponent.ToolRefuseReason.CanUse)
 		{
 			//recreate one new object
 			toolBtns[useToolID].gameObject.SetActiveRecursively(false);
@@ -344,35 +344,35 @@ public class UIFight: BaseScene
 			
 			fc.UseToolOnCard(type, useCardId);
 		}
-		else if(flag == FightComponent.ToolRefuseReason.HadUse)
+		else if(flag == FightComponent.ToolRefuseReason.TimesOut)
 		{
 			FightTip.Show(Data.GetStringName(StringName.OnlyUseOnceSameMagic));
 		}	
-		else if(flag == FightComponent.ToolRefuseReason.Cheat)
+		else if(flag == FightComponent.ToolRefuseReason.WrongState)
 		{
-			if(type != ToolType.ToolChange)
+			if(type != ToolType.ChangeCard)
 			{
 				FightTip.Show(Data.GetStringName(StringName.CanUseInCheatTime + useToolID));	
 			}
 		}
-		else if(flag == FightComponent.ToolRefuseReason.Time)
+		else if(flag == FightComponent.ToolRefuseReason.WrongCard)
 		{
 		}
 	}
 	
 	ToolType GetToolTypeWithId(int toolID)
 	{
-		ToolType type = ToolType.ToolWu;
+		ToolType type = ToolType.KeekCard;
 		switch(toolID)
 		{
 			case 0:	//toolWu
-				type = ToolType.ToolWu;	
+				type = ToolType.KeekCard;	
 				break;
 			case 1:	//toolCheat
-				type = ToolType.ToolCheat;	
+				type = ToolType.HideCard;	
 				break;
 			case 2:	//toolChange
-				type = ToolType.ToolChange;
+				type = ToolType.ChangeCard;
 				break;
 		}	
 		return type;
@@ -433,8 +433,8 @@ public class UIFight: BaseScene
 					toolBtns[i].controlIsEnabled = false;
 					toolBtns[i].IsDraggable = false;
 				}
-				else if(fc.CanUseTool(type, 3) == FightComponent.ToolRefuseReason.HadUse 
-						|| fc.CanUseTool(type, 3) == FightComponent.ToolRefuseReason.Cheat)
+				else if(fc.CanUseTool(type, 3) == FightComponent.ToolRefuseReason.TimesOut 
+						|| fc.CanUseTool(type, 3) == FightComponent.ToolRefuseReason.WrongState)
 				{
 					toolBtns[i].controlIsEnabled = false;
 					toolBtns[i].IsDraggable = false;	
@@ -550,7 +550,7 @@ public class UIFight: BaseScene
 		
 		RefreshToolInfo();
 		
-		if(gameData.curState == GameState.ChipIn1 && gameData.myState.chipIn2== 0 )
+		if(gameData.curState == GameState.Deal2 && gameData.myState.chipIn2== 0 )
 		{
 			if(!fc.IsInTutorial())
 			{
@@ -577,7 +577,7 @@ public class UIFight: BaseScene
 			}
 		}
 		
-		if(gameData.curState == GameState.ChangeCards  && gameData.myState.cardChanged == false)
+		if(gameData.curState == GameState.ChangeCard  && gameData.myState.cardChanged == false)
 		{
 			if(!fc.IsInTutorial())
 			{
@@ -596,7 +596,7 @@ public class UIFight: BaseScene
 			}
 		}
 		
-		if(gameData.curState == GameState.ShowCards && gameData.myState.showCards == null)
+		if(gameData.curState == GameState.ShowCard && gameData.myState.showCards == null)
 		{
 			if(!fc.IsInTutorial())
 			{
@@ -940,8 +940,7 @@ public class UIFight: BaseScene
 			}			
 			else if( ptr.hitInfo.collider.gameObject.name == "BuffBg" )
 			{
-				int dotIdx = gameData.info.AmuletRemainString().IndexOf('.');
-				int day = System.Convert.ToInt32(gameData.info.AmuletRemainString().Substring(0, dotIdx)) + 1;
+				int day = (gameData.info.dtAmuletExpire - System.DateTime.UtcNow).Days + 1;
 				ToolStateTips.Show(goBuff.transform.position + new Vector3(100, 130, -25), new string[]{Data.GetStringName(StringName.Guard), day + Data.GetStringName(StringName.Day), Data.GetStringName(StringName.BuffTips)});
 			}
 			else if(ptr.hitInfo.collider.gameObject.name.Contains("toolIcon"))
@@ -989,13 +988,13 @@ public class UIFight: BaseScene
 	void ShowToolTips(int toolIdx)
 	{
 		ToolType type = GetToolTypeWithId(toolIdx);
-		if(fc.CanUseTool(type, 0) == FightComponent.ToolRefuseReason.HadUse)
+		if(fc.CanUseTool(type, 0) == FightComponent.ToolRefuseReason.TimesOut)
 		{
 			FightTip.Show(Data.GetStringName(StringName.OnlyUseOnceSameMagic));
 		}
-		else if(fc.CanUseTool(type, 0) == FightComponent.ToolRefuseReason.Cheat)
+		else if(fc.CanUseTool(type, 0) == FightComponent.ToolRefuseReason.WrongState)
 		{
-			if(type != ToolType.ToolChange)
+			if(type != ToolType.ChangeCard)
 			{
 				FightTip.Show(Data.GetStringName(StringName.CanUseInCheatTime + toolIdx));	
 			}
@@ -1249,7 +1248,7 @@ public class UIFight: BaseScene
 	
 	void EnemyLeaveTable()
 	{
-		if(gameData.curState == GameState.BeginNextGame)
+		if(gameData.curState == GameState.Over)
 		{
 			Invoke("ShowEnemyLeaveDlg", 3);
 		}
@@ -1323,7 +1322,7 @@ public class UIFight: BaseScene
 	
 	void OnCardList()
 	{
-		if(gameData.curState == GameState.ChangeCards)
+		if(gameData.curState == GameState.ChangeCard)
 		{
 			FlipSelfCards();
 		}
@@ -1331,7 +1330,7 @@ public class UIFight: BaseScene
 	
 	void RefreshCards()
 	{
-		int idx = (gameData.curState == GameState.ChangeCards) ? 1 : 0;
+		int idx = (gameData.curState == GameState.ChangeCard) ? 1 : 0;
 		
 		//revert all
 		for(int i = 0; i < 5; i++)
@@ -1627,7 +1626,7 @@ public class UIFight: BaseScene
 		DestryoTimer(true);
 		DestryoTimer(false);
 		
-			if(reason == GameEndReason.Flags)
+			if(reason == GameEndReason.Normal)
 			{
 				//自己完胜，开始显示怪物游戏（不管弃牌还是结算）
 				Invoke("BeginMonsterFight", 0.8f);
@@ -1655,7 +1654,7 @@ public class UIFight: BaseScene
 			}
 			else
 			{
-				if(reason == GameEndReason.Fold)
+				if(reason == GameEndReason.EnemyGiveUp)
 				{
 					for(int i = 0; i < enemyCards.Length; i++)
 					{
@@ -1663,7 +1662,7 @@ public class UIFight: BaseScene
 					}
 				}
 	
-				else if(reason == GameEndReason.Pass)
+				else if(reason == GameEndReason.SelfGiveUp)
 				{
 					for(int i = 0; i < enemyCards.Length; i++)
 					{
@@ -1853,14 +1852,14 @@ public class UIFight: BaseScene
 		HideBanner();
 		
 		//防止StartCoroutine过程中的点击造成的BUG
-		if(	(gameData.curState == GameState.ChangeCards && gameData.myState.cardChanged == false)
-			|| ( gameData.curState == GameState.ShowCards && gameData.myState.showCards == null))
+		if(	(gameData.curState == GameState.ChangeCard && gameData.myState.cardChanged == false)
+			|| ( gameData.curState == GameState.ShowCard && gameData.myState.showCards == null))
 		{		
 			if(cardsSelected.Contains(idx))
 			{
 				cardsSelected.Remove(idx);
 				
-				if(fc.IsInTutorial() && gameData.curState == GameState.ChangeCards)
+				if(fc.IsInTutorial() && gameData.curState == GameState.ChangeCard)
 				{
 					for(int i = 0; i < 3; i++)
 					{
@@ -1916,7 +1915,7 @@ public class UIFight: BaseScene
 					}
 					
 					
-					if(!bNeedClickCard[0] && !bNeedClickCard[1] && !bNeedClickCard[2] && gameData.curState == GameState.ChangeCards)
+					if(!bNeedClickCard[0] && !bNeedClickCard[1] && !bNeedClickCard[2] && gameData.curState == GameState.ChangeCard)
 					{
 						OnFightTutorialChanged();
 					}

@@ -293,7 +293,7 @@ public class UIArena : BaseScene
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
         {
             curRoom = (int)((IEZDragDrop)ptr.targetObj).Data;
-            if (userData.info.GetQuestState(69) == QuestState.Open && curRoom == 1)
+            if (userData.info.GetQuestState(69) == QuestState.NotFinished && curRoom == 1)
             {
                 roomBtn[0].transform.position = new Vector3(roomBtn[0].transform.position.x, roomBtn[0].transform.position.y, 
                     roomBtn[1].transform.position.z);

@@ -167,7 +167,7 @@ public class UIRank : HomeForms {
 			stTitle[2].Text = Data.GetStringName(StringName._Mojin);
 		}else if(type == (int)FenvorixClient.TopListType.toplIST_WIN) {
 			for(int i = 0; i < stTitle.Length; i++) 
-				stTitle[i].Text = Data.GetStringName(StringName.WinRate + i);
+				stTitle[i].Text = Data.GetStringName(StringName.Rank + i);
 		}
 	}
 	

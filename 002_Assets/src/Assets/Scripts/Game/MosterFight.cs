@@ -522,29 +522,29 @@ public class MosterFight : BaseObject {
 				startPos, posIdx, iMax, spacing, spacing);
 			return pos;
 		case 4:
-			if (type == CardsType.PAIR) {
+			if (type == CardsType.TwoPair) {
 				pos = GetMosterVerticalPos(startPos, posIdx, 2, -spacing, spacing);
 				return pos;
 			}
-			if (type == CardsType.THREE_TAKE_ONE) {
+			if (type == CardsType.FourOfKind) {
 				pos = Utility.objectMgr.GetPosition(PosLayout.Center_Vertical, startPos, posIdx, iMax, spacing, spacing);
 				return pos; 
 			}
 			return pos;
 		case 5:
-			if (type == CardsType.THREE_TAKE_TWO) {
+			if (type == CardsType.Boat) {
 				pos = GetMosterVerticalPos(startPos, posIdx, 3, -spacing, -spacing);
 				return pos;
 			}
-			if (type == CardsType.FIVE_AT_A_TIME) {
+			if (type == CardsType.Flush) {
 				pos = Utility.objectMgr.GetPosition(PosLayout.Center_Vertical, startPos, posIdx, iMax, spacing, spacing);
 				return pos;
 			}
-			if (type == CardsType.STRAIGHT) {
+			if (type == CardsType.Straight) {
 				pos = Utility.objectMgr.GetPosition(PosLayout.Center_Vertical, startPos, posIdx, iMax, spacing, spacing);
 				return pos;
 			}
-			if (type == CardsType.BOMB) {
+			if (type == CardsType.StraightFlush) {
 				pos = Utility.objectMgr.GetPosition(PosLayout.Round, startPos, posIdx, iMax, spacing, spacing);
 				return pos;
 			}

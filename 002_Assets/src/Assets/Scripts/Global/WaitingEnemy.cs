@@ -14,7 +14,7 @@ public class WaitingEnemy : UIBase {
 
 	void CheckVisible() {
 		if (GameObject.Find("MsgBox") == null) {
-			if (gameData.curState != GameState.ENEMY_FIGHT) {
+			if (gameData.curState != GameState.ShowResult) {
 				GetComponent<Renderer>().enabled = true;
 			}else{
 				GetComponent<Renderer>().enabled = false;

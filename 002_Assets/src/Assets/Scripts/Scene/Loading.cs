@@ -69,7 +69,7 @@ public class Loading : BaseScene
 		if(@global.isCnDevice())
 		{
 			if(arr[0]!=string.Empty)
-				Data.firstName.Add(lineIdx, arr[0]);
+				Data.firstName.Add(Data.firstName.Count, arr[0]);
 			Data.lastName.Add(lineIdx, arr[2]);
 
 		}

@@ -35,15 +35,15 @@ public class PrefabGiftItem : BasePrefab {
         stContent.Text = strContent;
         stTips.Text = strTips;
 		clickItemAt = callBack;
-        if (btnState == Fenvorix.QuestState.Got || bLast)
+        if (btnState == Fenvorix.QuestState.AwardReceived || bLast)
         {
             HideObject(btnBuy.gameObject);
         }
-        else if (btnState == Fenvorix.QuestState.Enable)
+        else if (btnState == Fenvorix.QuestState.Finished)
         {
             btnBuy.Text = Data.GetStringName(StringName.Get);
         }
-        else if (btnState == Fenvorix.QuestState.Disable)
+        else if (btnState == Fenvorix.QuestState.NotFinished)
         {
             btnBuy.Text = btn;
         }

@@ -62,7 +62,7 @@ public class PrefabQuest : BasePrefab {
 			HideGameObject(btnDonate.gameObject);
 		}
 
-        if (gameData.info.GetQuestState(info.id) == Fenvorix.QuestState.Got)
+        if (gameData.info.GetQuestState(info.id) == Fenvorix.QuestState.AwardReceived)
         {
             HideGameObject(goIng);
             stTips.Text = Data.GetStringName(133);
@@ -108,7 +108,7 @@ public class PrefabQuest : BasePrefab {
             }
             else if (i + 1 == info.iconLevel)
             {
-                if (gameData.info.GetQuestState(info.id) == Fenvorix.QuestState.Got)
+                if (gameData.info.GetQuestState(info.id) == Fenvorix.QuestState.AwardReceived)
                     HideGameObject(psUnFinished[i].gameObject);
                 else
                 {

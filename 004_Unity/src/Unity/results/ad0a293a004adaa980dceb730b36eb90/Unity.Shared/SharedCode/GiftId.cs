@@ -7,5 +7,6 @@ namespace Fenvorix
 		ChargeGift,
 		QQGift,
 		maxGift,
+		Null = -1,	// no gift
 	}
 }

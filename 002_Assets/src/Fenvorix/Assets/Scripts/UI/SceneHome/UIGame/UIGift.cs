@@ -70,7 +70,7 @@ public class UIGift : HomeForms
         giftList.Add(new GiftInfo(0, Fenvorix.GiftId.NewYearGift, 381, 382, 383, 393, 58));
         giftList.Add(new GiftInfo(1, Fenvorix.GiftId.ChargeGift, 384, 385, 386, 394, 58));
 
-        giftList.Add(new GiftInfo(2, Fenvorix.GiftId.EmailGift, 390, 391, 392, 0, 14));
+        giftList.Add(new GiftInfo(2, Fenvorix.GiftId.QQGift, 390, 391, 392, 0, 14));
     }
 
 	// Use this for initialization
@@ -125,7 +125,7 @@ public class UIGift : HomeForms
     {
         for (int i = 0; i < giftList.Count; i++)
         {
-            if (gameData.GetGiftState(giftList[i].id) == Fenvorix.QuestState.Awarded)
+            if (gameData.GetGiftState(giftList[i].id) == Fenvorix.QuestState.AwardReceived)
             {
                 removeList.Add(i);
             }
@@ -158,7 +158,7 @@ public class UIGift : HomeForms
     {
         Fenvorix.GiftId id = Fenvorix.GiftId.NewYearGift;
 
-        if (gameData.GetGiftState(id) == Fenvorix.QuestState.InTarget)
+        if (gameData.GetGiftState(id) == Fenvorix.QuestState.Finished)
         {
             GetGift(id);
         }
@@ -169,11 +169,11 @@ public class UIGift : HomeForms
         Fenvorix.GiftId id = Fenvorix.GiftId.ChargeGift;
         switch (gameData.GetGiftState(id))
         {
-            case Fenvorix.QuestState.InTarget:
+            case Fenvorix.QuestState.Finished:
                 GetGift(id);
                 break;
 
-            case Fenvorix.QuestState.Unrealized:
+            case Fenvorix.QuestState.NotFinished:
                 OpenShop();
                 break;
 

@@ -139,20 +139,20 @@ public class UIQuest : HomeForms
         else
         {
             Fenvorix.QuestInfo info = Fenvorix.StaticData.dictQuest[gameData.info.showQuestList[1][id]];
-            if (info.targetType == Fenvorix.QuestTargetType.UpgradeCastle)
+            if (info.targetType == Fenvorix.QuestTargetType.Item0)
             {
                 MsgBoxMgr.Show(MsgBoxType.Home_NormalInfo, new string[] { "\n\n" + Data.GetStringName(126) });
             }
-            else if (info.targetType == Fenvorix.QuestTargetType.UpgradeLevel)
+            else if (info.targetType == Fenvorix.QuestTargetType.Item1)
             {
                 MsgBoxMgr.Show(MsgBoxType.Home_NormalInfo, new string[] { "\n\n" + Data.GetStringName(127) });
             }
-            else if (info.targetType == Fenvorix.QuestTargetType.MedalCount)
+            else if (info.targetType == Fenvorix.QuestTargetType.Money)
             {
                 MsgBox_HomeInfo.Show(new string[] { "\n" + Data.GetStringName(144) },
                                       LoadShopAndDestroySelf, null, Data.GetStringName(119), false);
             }
-            else if (info.targetType == Fenvorix.QuestTargetType.CardCount)
+            else if (info.targetType == Fenvorix.QuestTargetType.Gold)
             {
                 MsgBox_HomeInfo.Show(new string[] { "\n\n" + Data.GetStringName(112) },
                                       LoadShopAndDestroySelf, null, Data.GetStringName(103), false);
