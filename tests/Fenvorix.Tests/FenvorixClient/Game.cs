@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using Fenvorix;
 using Fenvorix.Tests.OnlineGame;
@@ -49,14 +48,7 @@ namespace Fenvorix.Tests.FenvorixClient
 
         static void PumpUntil(Func<bool> cond)
         {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!cond())
-            {
-                Assert.True(sw.ElapsedMilliseconds < 5000, "timed out");
-                Client.Update(0);
-                Server.conn.ProcessReceivedPacket();
-                System.Threading.Thread.Sleep(2);
-            }
+            ClientRig.Pump(Client, Server.conn, cond);
         }
 
         // what the client sent since the last call; a ping marks the end

@@ -87,15 +87,19 @@ namespace Fenvorix.Tests.OnlineGame
             server.Accept();
             PumpUntil(() => monitor.calls.Contains("Connect"));
         }
-        // runs both ends on this thread until cond holds
         public void PumpUntil(Func<bool> cond)
+        {
+            Pump(client, server.conn, cond);
+        }
+        // runs the client (and the server's end, when there is one) on this thread until cond holds
+        public static void Pump(GameClient client, NetConnection serverEnd, Func<bool> cond)
         {
             Stopwatch sw = Stopwatch.StartNew();
             while (!cond())
             {
                 Assert.True(sw.ElapsedMilliseconds < 5000, "timed out");
                 client.Update(0);
-                server.conn.ProcessReceivedPacket();
+                if (serverEnd != null) serverEnd.ProcessReceivedPacket();
                 System.Threading.Thread.Sleep(2);
             }
         }

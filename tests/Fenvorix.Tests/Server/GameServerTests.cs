@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using Fenvorix.Tests.FenvorixClient;
+using Fenvorix.Tests.OnlineGame;
 using FenvorixClient;
 using FenvorixServer;
 using Xunit;
@@ -86,13 +86,7 @@ namespace Fenvorix.Tests.Server
 
         static void PumpUntil(Func<bool> cond)
         {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!cond())
-            {
-                Assert.True(sw.ElapsedMilliseconds < 5000, "timed out");
-                Game.Client.Update(0);
-                System.Threading.Thread.Sleep(2);
-            }
+            ClientRig.Pump(Game.Client, null, cond);
         }
     }
 }
