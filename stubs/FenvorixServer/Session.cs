@@ -102,12 +102,14 @@ namespace FenvorixServer
         {
             PacketResult pkg = (PacketResult)pk;
             bool ok = Cryption.CheckVersionSign(pkg.resCode, seed % 10000) && pkg.resMsg == Comm.version;
+            Console.WriteLine("version {0}: {1}", pkg.resMsg, ok ? "ok" : "refused");
             SendResult(PacketType.VersionResult, ok ? 0 : -1, Comm.version);
         } // end of OnVersionResult
 
         // Ping, Echo (and LeaveTable) go back as they came
         void OnEcho(Packet pk)
         {
+            Console.WriteLine("{0} echoed", (PacketType)pk.id);
             netConn.SendPacket(pk);
         }
 
@@ -140,6 +142,7 @@ namespace FenvorixServer
                 info.dtLastGetProduct = DateTime.Now;
                 server.users[name] = info;
                 server.passwords[name] = password;
+                Console.WriteLine("new user {0}: {1}", info.serial, name);
             }
             else if (server.passwords[name] != password)
             {
@@ -150,6 +153,7 @@ namespace FenvorixServer
             user = server.users[name];
             SendResult(resId, 0, "");
             SendUserInfo(PacketIdS2C.UserInfo, user);
+            Console.WriteLine("user {0} ({1}) logged in, user info sent", user.serial, name);
             PacketRoomList rl = (PacketRoomList)Packet.CreateById((ushort)PacketType.RoomList);
             rl.roomList = server.rooms;
             netConn.SendPacket(rl);
