@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Runtime.CompilerServices;
 using Fenvorix.Tests.FenvorixClient;
+using Fenvorix.Tests.OnlineGame;
 using FenvorixClient;
 using Li.OnlineGame;
 using UnityEngine;
@@ -48,13 +48,7 @@ namespace Fenvorix.Tests.Assets
                 quest.newState = QuestState.AwardReceived;
                 foreach (Packet pk in new Packet[] { seed, version, user, quest })
                     Game.Server.conn.SendPacket(pk);
-                Stopwatch sw = Stopwatch.StartNew();
-                while (!Recorder.calls.Contains("UIHome OnQuestAward 2"))
-                {
-                    Assert.True(sw.ElapsedMilliseconds < 5000, "timed out");
-                    client.Update(0);
-                    System.Threading.Thread.Sleep(2);
-                }
+                ClientRig.Pump(client, null, () => Recorder.calls.Contains("UIHome OnQuestAward 2"));
 
                 Assert.Equal(new[] { "Login OnServerConnect", "Login UserInfoReceived", "UIHome InitState", "Quest RefreshItem", "UIHome OnQuestAward 2" }, Recorder.calls);
                 Assert.Equal(42, PlayerPrefs.GetInt("UserId", 0));
