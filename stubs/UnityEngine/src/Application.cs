@@ -31,7 +31,6 @@ namespace UnityEngine {
 		}
 
 		public static int loadedLevel { get; private set; }
-		public static string loadedLevelName { get; private set; }
 		public static bool isLoadingLevel { get; private set; }
 
 		// The game's Assets folder: by default 002_Assets/src/Assets found above the current or the program's folder.
@@ -86,7 +85,6 @@ namespace UnityEngine {
 				}
 			}
 			loadedLevel = Array.IndexOf(levelNames, name);
-			loadedLevelName = name;
 			if (levelLoader != null) {
 				levelLoader(name);
 			}
@@ -113,16 +111,12 @@ namespace UnityEngine {
 		Unknown = 0,
 		Portrait = 1,
 		PortraitUpsideDown = 2,
-		LandscapeLeft = 3,
-		LandscapeRight = 4,
 	}
 
 	public enum DeviceOrientation {
 		Unknown = 0,
 		Portrait = 1,
 		PortraitUpsideDown = 2,
-		LandscapeLeft = 3,
-		LandscapeRight = 4,
 	}
 
 	// The game's screen, 640 x 960 unless the host sets another.
