@@ -1,6 +1,7 @@
 // A stand-in for the Fenvorix game server: accepts clients on 127.0.0.1 and runs their sessions on one thread, users kept in memory.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -27,6 +28,8 @@ namespace FenvorixServer
             ProtocolBase.RegisterPackets();
             Protocol.InitProtocol();
             StaticData.InitData();
+            // the game's own quest table, copied beside the server
+            StaticData.InitQuestInfo(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "quest.txt")));
             // a full bet (x8 twice) loses 64 base wagers, which is what a room asks for;
             // rooms 2-4 begin where GameData.CommendRoomId recommends them, room 1 is within the alms
             int[] baseWagers = { 1, 10, 125, 5625 };
@@ -71,6 +74,7 @@ namespace FenvorixServer
                     try
                     {
                         s.netConn.ProcessReceivedPacket();
+                        s.CheckCastleProduct();
                     }
                     catch (Exception e)
                     {

@@ -20,8 +20,11 @@ namespace FenvorixServer
         private int seed;
         private string loginName;
         private UserInfo user;
-        // the table: null myState means none
+        // the castle product last told to the client
+        private int productSent;
+        // the table: null myState means none; null enemy, no opponent seated
         private RoomInfo room;
+        private UserInfo enemy;
         private GameState state;
         private List<int> deck;
         private UserGameStateInfo myState;
@@ -96,6 +99,45 @@ namespace FenvorixServer
         {
             if (user.deltaMoney != 0) SendSimple(PacketIdS2C.MoneyInfo, user.money);
             if (user.deltaGold != 0) SendSimple(PacketIdS2C.GoldInfo, user.gold);
+            RecalcQuests();
+        }
+
+        // after a change to the user's data: a QuestState for each quest whose state changed
+        void RecalcQuests()
+        {
+            StaticData.RecalcAllQuestState(user, SendQuestState);
+        }
+        // a medal is awarded as soon as it is reached, and pays its award
+        void SendQuestState(QuestInfo quest)
+        {
+            PacketQuestState qs = (PacketQuestState)Packet.CreateById((ushort)PacketIdS2C.QuestState);
+            qs.questId = quest.id;
+            qs.newState = user.GetQuestState(quest.id);
+            netConn.SendPacket(qs);
+            if (qs.newState == QuestState.AwardReceived && quest.type == 1 && quest.awardMoney > 0)
+            {
+                user.money += quest.awardMoney;
+                SendSimple(PacketIdS2C.MoneyInfo, user.money);
+            }
+        }
+
+        // the whole hours since the last collection, and what the castle has made in them
+        int ProductHours()
+        {
+            return (int)(DateTime.Now - user.dtLastGetProduct).TotalHours;
+        }
+        int CastleProduct()
+        {
+            return ProductHours() * StaticData.castleInfo[user.level].product;
+        }
+        // CastleProduct at login and when a new hour has added to it
+        public void CheckCastleProduct()
+        {
+            if (user != null && CastleProduct() != productSent)
+            {
+                productSent = CastleProduct();
+                SendSimple(PacketIdS2C.CastleProduct, productSent);
+            }
         }
 
         void OnVersionResult(Packet pk)
@@ -127,7 +169,8 @@ namespace FenvorixServer
                 SendResult(resId, 3, "bad login packet");
                 return;
             }
-            if (!server.users.ContainsKey(name))
+            bool known = server.users.ContainsKey(name);
+            if (!known)
             {
                 if (!register)
                 {
@@ -151,12 +194,16 @@ namespace FenvorixServer
             }
             loginName = name;
             user = server.users[name];
-            SendResult(resId, 0, "");
+            // the game registers at every start: a known name is no new account, and is logged in as it is
+            SendResult(resId, register && known ? 4 : 0, "");
             SendUserInfo(PacketIdS2C.UserInfo, user);
             Console.WriteLine("user {0} ({1}) logged in, user info sent", user.serial, name);
             PacketRoomList rl = (PacketRoomList)Packet.CreateById((ushort)PacketType.RoomList);
             rl.roomList = server.rooms;
             netConn.SendPacket(rl);
+            RecalcQuests();
+            productSent = -1;
+            CheckCastleProduct();
 
             // what needs a user
             netConn.AddPacketHandler((ushort)PacketType.UpdateAccount, OnUpdateAccount);
@@ -165,6 +212,7 @@ namespace FenvorixServer
             netConn.AddPacketHandler((ushort)PacketType.Ready, OnFindTable);
             netConn.AddPacketHandler((ushort)PacketType.LeaveTable, OnLeaveTable);
             netConn.AddPacketHandler((ushort)PacketIdC2S.ChipIn, OnChipIn);
+            netConn.AddPacketHandler((ushort)PacketIdC2S.Follow, OnFollow);
             netConn.AddPacketHandler((ushort)PacketIdC2S.GiveUp, OnGiveUp);
             netConn.AddPacketHandler((ushort)PacketIdC2S.ChangeCards, OnChangeCards);
             netConn.AddPacketHandler((ushort)PacketIdC2S.ShowCards, OnShowCards);
@@ -177,6 +225,7 @@ namespace FenvorixServer
             netConn.AddPacketHandler((ushort)PacketIdC2S.GetCastleProduct, OnGetCastleProduct);
             netConn.AddPacketHandler((ushort)PacketIdC2S.GetGift, OnGetGift);
             netConn.AddPacketHandler((ushort)PacketIdC2S.GetQuestAward, OnGetQuestAward);
+            netConn.AddPacketHandler((ushort)PacketIdC2S.FinishTutorial, OnFinishTutorial);
             netConn.AddPacketHandler((ushort)PacketIdC2S.SetRoleInfo, OnSetRoleInfo);
             netConn.AddPacketHandler((ushort)PacketIdC2S.UpgradeCastle, OnUpgradeCastle);
             netConn.AddPacketHandler((ushort)PacketIdC2S.UpgradeRank, OnUpgradeRank);
@@ -207,6 +256,7 @@ namespace FenvorixServer
         void OnChangeRoom(Packet pk)
         {
             myState = null;
+            enemy = null;
             room = server.rooms.Find(r => r.roomId == ((PacketSimple)pk).num);
             OnFindTable(pk);
         }
@@ -218,12 +268,13 @@ namespace FenvorixServer
             if (!user.CanEnterRoom(room))
             {
                 myState = null;
+                enemy = null;
                 SendSimple(PacketIdS2C.NoEnoughMoneyForCurRoom, room.roomId);
                 return;
             }
-            if (myState == null)
+            if (enemy == null)
             {
-                UserInfo enemy = new UserInfo();
+                enemy = new UserInfo();
                 enemy.nickName = "stand-in";
                 enemy.money = room.minMoneyLimit;
                 SendUserInfo(PacketIdS2C.EnemyInfo, enemy);
@@ -241,6 +292,7 @@ namespace FenvorixServer
         void OnLeaveTable(Packet pk)
         {
             myState = null;
+            enemy = null;
             OnEcho(pk);
         }
 
@@ -250,24 +302,47 @@ namespace FenvorixServer
             SendSimple(PacketIdS2C.StateChanged, (int)s);
         }
 
-        // the opponent matches every chip-in
+        // the opponent's hand is worth a chip of 1 (no pair), 2 (a pair), 4 (two pairs) or 8 (three of a kind or better):
+        // it gives up to a higher chip, chips more to a lower one, and matches its own
         void OnChipIn(Packet pk)
         {
             int num = ((PacketSimple)pk).num;
-            if (myState == null) return;
-            if (state == GameState.Deal1)
+            if (myState == null || (state != GameState.Deal1 && state != GameState.Deal2)) return;
+            int worth = 1 << Math.Min(3, (int)enemyState.GetCardsValue().cardsType);
+            bool first = state == GameState.Deal1;
+            if (first) myState.chipIn1 = num;
+            else myState.chipIn2 = num;
+            if (num > worth)
             {
-                myState.chipIn1 = enemyState.chipIn1 = num;
-                SendSimple(PacketIdS2C.EnemyChipIn, num);
+                EndHand(GameEndReason.EnemyGiveUp);
+                return;
+            }
+            if (first) enemyState.chipIn1 = worth;
+            else enemyState.chipIn2 = worth;
+            SendSimple(PacketIdS2C.EnemyChipIn, worth);
+            if (worth > num)
+                SetState(first ? GameState.Follow1 : GameState.Follow2);
+            else if (first)
+                SetState(GameState.ChangeCard);
+            else
+                EndHand(GameEndReason.Normal);
+        } // end of OnChipIn
+
+        // the user takes the opponent's higher chip
+        void OnFollow(Packet pk)
+        {
+            if (myState == null) return;
+            if (state == GameState.Follow1)
+            {
+                myState.chipIn1 = enemyState.chipIn1;
                 SetState(GameState.ChangeCard);
             }
-            else if (state == GameState.Deal2)
+            else if (state == GameState.Follow2)
             {
-                myState.chipIn2 = enemyState.chipIn2 = num;
-                SendSimple(PacketIdS2C.EnemyChipIn, num);
+                myState.chipIn2 = enemyState.chipIn2;
                 EndHand(GameEndReason.Normal);
             }
-        } // end of OnChipIn
+        } // end of OnFollow
 
         void OnGiveUp(Packet pk)
         {
@@ -296,10 +371,12 @@ namespace FenvorixServer
             SetState(GameState.Deal2);
         } // end of OnShowCards
 
-        // the better hand wins both wagers and the room's award; the loser pays its own wager
+        // the better hand, or who did not give up, wins both wagers and the room's award; the loser pays its own wager;
+        // an opponent left with less than the room asks for leaves the table
         void EndHand(GameEndReason reason)
         {
-            bool win = reason == GameEndReason.Normal && myState.GetCardsValue() > enemyState.GetCardsValue();
+            CardsValue cv = myState.GetCardsValue();
+            bool win = reason == GameEndReason.EnemyGiveUp || (reason == GameEndReason.Normal && cv > enemyState.GetCardsValue());
             PacketFightResult res = (PacketFightResult)Packet.CreateById((ushort)PacketIdS2C.FightResult);
             res.reason = (int)reason;
             res.winWager = -myState.TotalWager(room.baseWager);
@@ -314,14 +391,32 @@ namespace FenvorixServer
                     user.items[res.itemType - 1] += res.itemCount;
                 }
                 user.win++;
+                user.day_win++;
+                user.curComboWin++;
+                if (user.curComboWin > user.combo)
+                    user.combo = user.curComboWin;
+                if ((int)cv.cardsType >= 3)
+                    user.winWithType[CardsType.StraightFlush - cv.cardsType]++;
+                enemy.money -= enemyState.TotalWager(room.baseWager);
             }
             else
+            {
                 user.lose++;
+                user.curComboWin = 0;
+                enemy.money += myState.TotalWager(room.baseWager) + enemyState.TotalWager(room.baseWager);
+            }
             user.money += res.winWager;
             if (reason == GameEndReason.Normal)
                 SendCards(PacketIdS2C.EnemyCards, enemyState.cards);
             netConn.SendPacket(res);
             SetState(GameState.ShowResult);
+            SendSimple(PacketIdS2C.EnemyMoneyInfo, enemy.money);
+            if (enemy.money < room.minMoneyLimit)
+            {
+                enemy = null;
+                SendSimple(PacketIdS2C.EnemyLeave, 0);
+            }
+            RecalcQuests();
         } // end of EndHand
 
         void OnShowResultFinished(Packet pk)
@@ -357,6 +452,7 @@ namespace FenvorixServer
                     return;
             }
             user.toolsRemain[pkg.num1]--;
+            RecalcQuests();
         } // end of OnUseTool
 
         // comes back as the opponent's
@@ -385,17 +481,19 @@ namespace FenvorixServer
             user.money += alms;
             SendSimple(PacketIdS2C.BaseAlms, alms);
             if (alms > 0) SendSimple(PacketIdS2C.MoneyInfo, user.money);
+            RecalcQuests();
         }
 
-        // the castle's product of every whole hour since the last time
+        // pays what the castle has made and answers with what is left
         void OnGetCastleProduct(Packet pk)
         {
-            int hours = (int)(DateTime.Now - user.dtLastGetProduct).TotalHours;
-            int product = hours * StaticData.castleInfo[user.level].product;
-            user.dtLastGetProduct = user.dtLastGetProduct.AddHours(hours);
+            int product = CastleProduct();
+            user.dtLastGetProduct = user.dtLastGetProduct.AddHours(ProductHours());
             user.money += product;
-            SendSimple(PacketIdS2C.CastleProduct, product);
             if (product > 0) SendSimple(PacketIdS2C.MoneyInfo, user.money);
+            productSent = -1;
+            CheckCastleProduct();
+            RecalcQuests();
         }
 
         void OnGetGift(Packet pk)
@@ -413,23 +511,35 @@ namespace FenvorixServer
                     break;
             }
             SendSimple(PacketIdS2C.GiftReceived, (int)giftId);
+            RecalcQuests();
         } // end of OnGetGift
 
         void OnGetQuestAward(Packet pk)
         {
             QuestInfo quest;
             if (!StaticData.dictQuest.TryGetValue(((PacketSimple)pk).num, out quest)) return;
-            StaticData.RecalcAllQuestState(user, null);
+            RecalcQuests();
             if (!user.GetQuestAward(quest)) return;
             user.SetQuestState(quest.id, QuestState.AwardReceived);
             user.money += quest.awardMoney;
-            PacketQuestState qs = (PacketQuestState)Packet.CreateById((ushort)PacketIdS2C.QuestState);
-            qs.questId = quest.id;
-            qs.newState = QuestState.AwardReceived;
-            netConn.SendPacket(qs);
+            SendQuestState(quest);
             SendSimple(PacketIdS2C.MoneyInfo, user.money);
             if (user.deltaGold != 0) SendSimple(PacketIdS2C.GoldInfo, user.gold);
+            RecalcQuests();
         } // end of OnGetQuestAward
+
+        // the tutorial's medals are awarded
+        void OnFinishTutorial(Packet pk)
+        {
+            foreach (QuestInfo quest in StaticData.dictQuest.Values)
+            {
+                if (quest.targetType == QuestTargetType.FinishTutorial && user.GetQuestState(quest.id) != QuestState.AwardReceived)
+                {
+                    user.SetQuestState(quest.id, QuestState.AwardReceived);
+                    SendQuestState(quest);
+                }
+            }
+        } // end of OnFinishTutorial
 
         void OnSetRoleInfo(Packet pk)
         {
