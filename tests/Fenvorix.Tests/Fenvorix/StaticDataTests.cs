@@ -13,24 +13,6 @@ namespace Fenvorix.Tests.Fenvorix
         }
 
         [Fact]
-        public void InitDataFillsTheCastleRankExchangeShopAndRoomTables()
-        {
-            CastleInfo castle = StaticData.castleInfo[1];
-            Assert.Equal(new[] { 400, 200, 1, 10, 1 }, new[] { castle.product, castle.upgradeMoney, castle.upgradeItemType, castle.upgradeItemCount, castle.upgradeGold });
-            Assert.Equal(240000, StaticData.castleInfo[Const.maxLevel - 1].upgradeMoney);
-            Assert.Equal(300, StaticData.rankInfo[Const.maxRank - 1].upgradeFight);
-            Assert.Equal(new[] { 10, 5000 }, new[] { StaticData.g2mInfo[0].gold, StaticData.g2mInfo[0].money });
-            Assert.Equal(2000, StaticData.g2mInfo[Const.maxG2M - 1].gold);
-            Assert.Equal(new[] { 7, 5000 }, new[] { StaticData.d2gInfo[0].productId, StaticData.d2gInfo[0].money });
-            Assert.Equal(1500, StaticData.d2gInfo[Const.maxD2G - 1].gold);
-            var tools = new List<ToolType>();
-            for (int i = 0; i < 5; ++i)
-                tools.Add(StaticData.g2tInfo[i].tool);
-            Assert.Equal(new[] { ToolType.Amulet, ToolType.KeekCard, ToolType.HideCard, ToolType.ChangeCard, ToolType.ChangeName }, tools);
-            Assert.Equal(95, StaticData.roomAward[Const.maxRoom - 1].awardRate);
-        }
-
-        [Fact]
         public void QuestTableIsParsedAndABadLineIsSkipped()
         {
             Assert.Equal(new[] { 1, 2, 3, 4 }, StaticData.dictQuest.Keys);

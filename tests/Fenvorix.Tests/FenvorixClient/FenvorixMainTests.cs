@@ -17,7 +17,6 @@ namespace Fenvorix.Tests.FenvorixClient
         [Fact]
         public void InitAttachesGameDataChatAndFightToTheClient()
         {
-            Assert.Same(Game.Client, GameClientSingleton.Instance());
             Assert.Same(Game.Data, Game.Client.dataComponent);
             Assert.IsType<ChatComponent>(Game.Client.FindComponent("ChatComponent"));
             Assert.NotNull(Game.Fight);

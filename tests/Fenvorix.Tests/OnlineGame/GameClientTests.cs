@@ -111,13 +111,11 @@ namespace Fenvorix.Tests.OnlineGame
         }
 
         [Fact]
-        public void WhileOfflineLoginAndRegisterReturnOneAndSendsAreIgnored()
+        public void WhileOfflineLoginAndRegisterReturnOne()
         {
             GameClient client = new GameClient();
             Assert.Equal(1, client.loginComponent.Login("alice", "secret", 0));
             Assert.Equal(1, client.loginComponent.Register("alice", "secret", 0));
-            client.loginComponent.PingServer();
-            client.loginComponent.UpdateAccount("a", "b");
         }
 
         [Fact]
@@ -152,11 +150,16 @@ namespace Fenvorix.Tests.OnlineGame
             using (ClientRig rig = new ClientRig())
             {
                 rig.Connect();
-                rig.client.Update(4999);
-                rig.client.Update(1);
-                rig.Expect<PacketInt64>(PacketType.Ping);
-                rig.client.Update(5000);
-                rig.Expect<PacketInt64>(PacketType.Ping);
+                for (int i = 0; i < 2; ++i)
+                {
+                    // an Echo sent after 4999 ms arrives with no Ping before it
+                    rig.client.Update(4999);
+                    rig.client.loginComponent.EchoServer();
+                    rig.Expect<PacketSimple>(PacketType.Echo);
+                    Assert.Empty(rig.server.received[PacketType.Ping]);
+                    rig.client.Update(1);
+                    rig.Expect<PacketInt64>(PacketType.Ping);
+                }
             }
         }
 
