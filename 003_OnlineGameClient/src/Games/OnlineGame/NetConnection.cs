@@ -3,7 +3,6 @@
 // all little-endian, as BinaryWriter writes them. The client and the server side
 // use this same class: one NetConnection per socket, each with its own SocketOwner.
 using System;
-using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
@@ -67,9 +66,10 @@ namespace Li.OnlineGame
                 w.Write(0);
                 w.Write(pk.id);
                 pk.PackTo(w);
+                w.Seek(0, SeekOrigin.Begin);
+                w.Write((int)ms.Length - HeadSize);
                 w.Flush();
                 byte[] frame = ms.ToArray();
-                BinaryPrimitives.WriteInt32LittleEndian(frame, frame.Length - HeadSize);
                 try
                 {
                     s.Send(frame);
@@ -150,9 +150,9 @@ namespace Li.OnlineGame
             int pos = 0;
             while (dataLen - pos >= HeadSize)
             {
-                int bodyLen = BinaryPrimitives.ReadInt32LittleEndian(new ReadOnlySpan<byte>(data, pos, 4));
+                int bodyLen = BitConverter.ToInt32(data, pos);
                 if (dataLen - pos - HeadSize < bodyLen) break;
-                ushort id = BinaryPrimitives.ReadUInt16LittleEndian(new ReadOnlySpan<byte>(data, pos + 4, 2));
+                ushort id = BitConverter.ToUInt16(data, pos + 4);
                 byte[] body = new byte[bodyLen];
                 Buffer.BlockCopy(data, pos + HeadSize, body, 0, bodyLen);
                 lock (received)
