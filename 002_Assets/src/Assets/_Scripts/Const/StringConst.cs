@@ -351,14 +351,14 @@ public enum StringName
     TipRewardWaiting,
     StrDiamond,
     StrBird,
-    Item0Name,//313-317: names of the 5 tools in the shop
-    Item0Info = 318,//318-322: their descriptions
-    ToolName = 323,//323-325: keek, hide, change
+    Item0Name,//313-317：商店中5种道具的名称
+    Item0Info = 318,//318-322：道具说明
+    ToolName = 323,//323-325：窥视、隐藏、换牌
     ToolDesc = 326,//326-328
     CanUseInCheatTime = 329,//329-331
-    Disc20 = NineDicount,//5 discount labels
-    C = Kninght,//rank names
-    Software = YueShi,//item names
+    Disc20 = NineDicount,//5个折扣标签
+    C = Kninght,//爵位名称
+    Software = YueShi,//物品名称
     EnemyUseWeek = 340,//对手使用了魔法削弱
     EnemyUseHide, //对手使用了魔法隐蔽
     EnemyUseChange, //对手使用了魔法变更

@@ -7,6 +7,6 @@ namespace Fenvorix
 		ChargeGift,
 		QQGift,
 		maxGift,
-		Null = -1,	// no gift
+		Null = -1,	// 没有礼物
 	}
 }
