@@ -270,7 +270,7 @@ namespace FenvorixClient
 		
 		int RndGen(int maxV)
 		{
-			return Li.OnlineGame.Timer.rand.Next(maxV);
+			return Timer.rand.Next(maxV);
 		}
 
 		void OnPacketFightBegin(Packet pk)

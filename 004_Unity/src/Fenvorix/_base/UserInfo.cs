@@ -585,6 +585,8 @@ namespace Fenvorix
             }
         }
 
+        public delegate void BuyToolDelegate(UserInfo userInfo, ToolType tool);
+
         public bool BuyTool(int idx, BuyToolDelegate callback = null)
         {
             deltaGold = 0;
