@@ -16,7 +16,7 @@ namespace Li.OnlineGame
 
     public static class Comm
     {
-        // the client version sent in the version handshake
-        public static string version = "1.0.6";
+        // the client version sent in the version handshake, set by Protocol.InitProtocol
+        public static string version = "";
     } // end of class Comm
 } // end of namespace Li.OnlineGame
