@@ -90,5 +90,25 @@ namespace Fenvorix.Tests.Assets
             Assert.Same(StaticData.dictQuest[3], Utility.GetQuestWithId(3));
             Assert.Null(Utility.GetQuestWithId(99));
         }
+
+        // the shipped quest table, read as Loading reads it, has the tutorial medal that UIHome and UIArena look up
+        [Fact]
+        public void ShippedQuestTableEndsWithTheTutorialMedal()
+        {
+            var kept = new Dictionary<int, QuestInfo>(StaticData.dictQuest);
+            StaticData.dictQuest.Clear();
+            try
+            {
+                StaticData.InitQuestInfo(((TextAsset)Resources.Load("data/quest")).text);
+                QuestInfo q = Utility.GetQuestWithId(69);
+                Assert.Equal(new object[] { 1, QuestTargetType.FinishTutorial, 1 }, new object[] { q.type, q.targetType, q.targetValue });
+            }
+            finally
+            {
+                StaticData.dictQuest.Clear();
+                foreach (KeyValuePair<int, QuestInfo> kv in kept)
+                    StaticData.dictQuest.Add(kv.Key, kv.Value);
+            }
+        }
     }
 }

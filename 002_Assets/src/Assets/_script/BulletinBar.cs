@@ -111,7 +111,7 @@ public class BulletinBar : MonoBehaviour
 		case BulletinId.GainAward:
 			str = Data.GetStringName(154, bul.strparam);
 			QuestInfo gateInfo = StaticData.dictQuest[bul.nParam];
-			str = str.Replace("[I]", Data.GetStringName(gateInfo.iconName));
+			str = str.Replace("[I]", Data.GetStringName(gateInfo.iconName - 1));
 			break;
 		}
 		return str;

@@ -162,6 +162,7 @@ namespace Fenvorix
 				case QuestTargetType.WinWithFlush:
 				case QuestTargetType.WinWithStraight:
 				case QuestTargetType.WinWithThree:
+				case QuestTargetType.ComboWin:
 					{
 						if( info.GetQuestProgressValue(questInfo) >= questInfo.targetValue )
 						{
