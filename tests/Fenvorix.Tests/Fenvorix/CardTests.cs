@@ -70,6 +70,10 @@ namespace Fenvorix.Tests.Fenvorix
             int[] kingsAndEights = { C(CardColor.HONG, 13), C(CardColor.HEI, 13), C(CardColor.HONG, 8), C(CardColor.HEI, 8), C(CardColor.HEI, 14) };
             Assert.True(Card.CompareCards(kingsAndNines, kingsAndEights));
             Assert.False(Card.CompareCards(kingsAndEights, kingsAndNines));
+
+            // the same hand wins neither way
+            Assert.False(Card.CompareCards(kings, (int[])kings.Clone()));
+            Assert.False(Card.CalcCardsValue(kings) < Card.CalcCardsValue(kings));
         }
 
         [Fact]

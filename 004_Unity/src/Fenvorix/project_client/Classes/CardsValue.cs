@@ -38,7 +38,7 @@ namespace Fenvorix
 			else if( v1.color1 < v2.color1 )
 				return false;
 			
-			return true;
+			return false;
 		}
 		
 		public static bool operator <(CardsValue v1, CardsValue v2)
