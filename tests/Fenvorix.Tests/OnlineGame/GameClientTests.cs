@@ -19,6 +19,26 @@ namespace Fenvorix.Tests.OnlineGame
         }
 
         [Fact]
+        public void AnIPv6AddressConnects()
+        {
+            TcpListener l = new TcpListener(IPAddress.IPv6Loopback, 0);
+            l.Start();
+            GameClient client = new GameClient();
+            try
+            {
+                client.SetServerInfo("::1", ((IPEndPoint)l.LocalEndpoint).Port);
+                Assert.True(client.StartConnect());
+                using (Socket accepted = l.AcceptSocket())
+                    ClientRig.Pump(client, null, () => client.NetAvailable);
+            }
+            finally
+            {
+                client.StopSocket();
+                l.Stop();
+            }
+        }
+
+        [Fact]
         public void ConnectStringHostPortConnectsAndABadOneIsRefused()
         {
             using (ClientRig rig = new ClientRig())

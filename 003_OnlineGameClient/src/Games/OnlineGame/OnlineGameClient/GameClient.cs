@@ -104,7 +104,7 @@ namespace Li.OnlineGame.Client
             {
                 IPAddress ipAddress = Dns.GetHostAddresses(serverIpAddress)[0];
                 IPEndPoint ep = new IPEndPoint(ipAddress, svrPort);
-                socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                socket = new Socket(ipAddress.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
                 socket.BeginConnect(ep, ConnectComplete, this);
             }
             catch(Exception e)
@@ -127,6 +127,7 @@ namespace Li.OnlineGame.Client
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                if (socket != null) socket.Close();
                 socket = null;
                 eventMgr.AddEvent((int)ClientEventId.ConnectFail);
             }
