@@ -70,6 +70,19 @@ namespace Fenvorix.Tests.OnlineGame
         }
 
         [Fact]
+        public void NegativeBodyLengthClosesTheConnection()
+        {
+            using (TestServer server = new TestServer())
+            using (Socket raw = Connect(server))
+            {
+                byte[] frame = Frame((ushort)PacketType.Echo, 1);
+                frame[3] = 0x80;
+                raw.Send(frame);
+                Assert.True(SpinWait.SpinUntil(() => !server.conn.alive, 5000));
+            }
+        }
+
+        [Fact]
         public void UnregisteredIdCallsOnUnregisterPacketAndIsSkipped()
         {
             using (TestServer server = new TestServer())

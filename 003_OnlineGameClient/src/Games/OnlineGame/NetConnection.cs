@@ -1,6 +1,7 @@
 // Framing: every packet on the wire is
 //     int32 body length | ushort packet id | body (what Packet.Pack() wrote)
-// all little-endian, as BinaryWriter writes them. The client and the server side
+// all little-endian, as BinaryWriter writes them; a body length below 0 or above
+// MaxBodySize (1 MB) closes the connection. The client and the server side
 // use this same class: one NetConnection per socket, each with its own SocketOwner.
 using System;
 using System.Collections.Generic;
@@ -19,6 +20,7 @@ namespace Li.OnlineGame
     public class NetConnection
     {
         private const int HeadSize = 6;
+        private const int MaxBodySize = 1 << 20;
         private SocketOwner owner;
         private Socket socket;
         private volatile bool alive_;
@@ -136,12 +138,17 @@ namespace Li.OnlineGame
                 SocketClosed(s);
                 return;
             }
-            QueueFrames(n);
+            if (!QueueFrames(n))
+            {
+                SocketClosed(s);
+                return;
+            }
             BeginReceive(s);
         } // end of ReceiveComplete
 
-        // appends n new bytes and queues every whole frame they complete
-        private void QueueFrames(int n)
+        // appends n new bytes and queues every whole frame they complete;
+        // false for a frame whose length is negative or above MaxBodySize
+        private bool QueueFrames(int n)
         {
             if (dataLen + n > data.Length)
                 Array.Resize(ref data, Math.Max(data.Length * 2, dataLen + n));
@@ -151,6 +158,7 @@ namespace Li.OnlineGame
             while (dataLen - pos >= HeadSize)
             {
                 int bodyLen = BitConverter.ToInt32(data, pos);
+                if (bodyLen < 0 || bodyLen > MaxBodySize) return false;
                 if (dataLen - pos - HeadSize < bodyLen) break;
                 ushort id = BitConverter.ToUInt16(data, pos + 4);
                 byte[] body = new byte[bodyLen];
@@ -161,6 +169,7 @@ namespace Li.OnlineGame
             }
             Buffer.BlockCopy(data, pos, data, 0, dataLen - pos);
             dataLen -= pos;
+            return true;
         } // end of QueueFrames
 
         // once per attached socket
