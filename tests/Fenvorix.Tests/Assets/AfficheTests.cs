@@ -34,6 +34,13 @@ namespace Fenvorix.Tests.Assets
                 File.WriteAllText(Path.Combine(dir, "fenvorix_maintenance.txt"), "");
                 go.SendMessage("DownloadMaintenanceFile");
                 Assert.True(SpinWait.SpinUntil(Affiche.ServerInMaintenance, 5000));
+
+                // a later check keeps the notice while its download runs, and a missing file clears it
+                go.SendMessage("DownloadMaintenanceFile");
+                Assert.True(Affiche.ServerInMaintenance());
+                File.Delete(Path.Combine(dir, "fenvorix_maintenance.txt"));
+                go.SendMessage("DownloadMaintenanceFile");
+                Assert.True(SpinWait.SpinUntil(() => !Affiche.ServerInMaintenance(), 5000));
             }
             finally
             {

@@ -106,7 +106,6 @@ public class Affiche : MonoBehaviour
 	
 	private void DownloadMaintenanceFile() {
 		instance.dtCheckMaintenance = DateTime.Now;
-		serverInMaintenance = false;
 		try {
 			Utility.Log("Begin download maintenance file.");
 			WebClient myClient = new WebClient ();
@@ -124,6 +123,7 @@ public class Affiche : MonoBehaviour
 			Utility.Log("server in maintenance.");
 		} else 
 		{
+			serverInMaintenance = false;
 			Utility.Log("maintenance file downloaded failed.");
 		}
 	}
