@@ -10,7 +10,7 @@ public class Data
 
 	public static string GetStringName(StringName sn, string replaceTxt = null) {
 		string txt = stringName[(int)sn];
-		if (txt != null) {
+		if (!string.IsNullOrEmpty(txt)) {
 			if (txt.Contains("[N]") && replaceTxt != null) {
 				txt = txt.Replace("[N]", replaceTxt);
 			}			
@@ -21,7 +21,7 @@ public class Data
 	}
 	public static string GetStringName(Int32 idx, string replaceTxt = null) {
 		string txt = stringName[idx];
-		if (txt != null) {
+		if (!string.IsNullOrEmpty(txt)) {
 			if (txt.Contains("[N]") && replaceTxt != null) {
 				txt = txt.Replace("[N]", replaceTxt);
 			}			
