@@ -11,7 +11,7 @@ public class SpotLight : MonoBehaviour
 	private void SetColor() 
 	{
 		float a = startAlpha + curTime / changeTime * (stopAlpha - startAlpha);
-		renderer.material.color = new Color(255, 255, 255, a);		
+		renderer.material.color = new Color(1, 1, 1, a);		
 	}
 	
 	private float startAlpha;
