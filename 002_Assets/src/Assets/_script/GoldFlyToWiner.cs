@@ -74,7 +74,7 @@ public class GoldFlyToWiner : BaseEffect {
 			}
 		}		
 		
-		if (Input.GetKeyDown("g")) {
+		if (Application.isEditor && Input.GetKeyDown("g")) {
 			StartEffect(new Vector3(-2.4f, -16.7f, 20), new Vector3(0.9f, -12f, 20), 64, 20);
 		}
 	}
