@@ -960,7 +960,7 @@ public class UIFight: BaseScene
 			{
 				for( int i = 0; i < selfCards.Length; ++i )
 				{
-					if( ptr.hitInfo.collider.gameObject.name == selfCards[i].gameObject.name )
+					if( selfCards[i] != null && ptr.hitInfo.collider.gameObject.name == selfCards[i].gameObject.name )
 					{
 						OnRefreshCard(i);
 						break;

@@ -310,7 +310,7 @@ public class UIArena : BaseScene
             }
         }
 
-        if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP || ptr.evt == POINTER_INFO.INPUT_EVENT.MOVE || ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.MOVE || ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)
         {
             int idx = (int)((IEZDragDrop)ptr.targetObj).Data - 1;
             arenaName[idx].PlayAnim(@global.GetLangIdx(), 1);
@@ -320,7 +320,7 @@ public class UIArena : BaseScene
             roomOut[idx].transform.localPosition = new Vector3(roomOutPos[idx].x + 2, roomOutPos[idx].y - 4, roomOutPos[idx].z);
             icon[idx].transform.localPosition = new Vector3(iconPos[idx].x + 2, iconPos[idx].y - 4, iconPos[idx].z);
         }
-        else if (ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE || ptr.evt == POINTER_INFO.INPUT_EVENT.MOVE_OFF || ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE_OFF)
+        else if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP || ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE || ptr.evt == POINTER_INFO.INPUT_EVENT.MOVE_OFF || ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE_OFF)
         {
             int idx = (int)((IEZDragDrop)ptr.targetObj).Data - 1;
             arenaName[idx].PlayAnim(@global.GetLangIdx(), 0);

@@ -55,12 +55,12 @@ public class prefabShopItem : BasePrefab
 		
 		//UIButton特殊处理(假的button) 文字按下和弹起的视觉效果时不一样的
 		//按下时
-		if(ptr.evt==POINTER_INFO.INPUT_EVENT.TAP||ptr.evt==POINTER_INFO.INPUT_EVENT.MOVE
+		if(ptr.evt==POINTER_INFO.INPUT_EVENT.MOVE
 			||ptr.evt==POINTER_INFO.INPUT_EVENT.PRESS)//按下的时候文字下沉
 		{
 			btnTxt.transform.localPosition=new Vector3(iniBtnPos.x,iniBtnPos.y-1,iniBtnPos.z);			
 		}
-		else if(ptr.evt==POINTER_INFO.INPUT_EVENT.RELEASE||ptr.evt==POINTER_INFO.INPUT_EVENT.MOVE_OFF
+		else if(ptr.evt==POINTER_INFO.INPUT_EVENT.TAP||ptr.evt==POINTER_INFO.INPUT_EVENT.RELEASE||ptr.evt==POINTER_INFO.INPUT_EVENT.MOVE_OFF
 			||ptr.evt==POINTER_INFO.INPUT_EVENT.RELEASE_OFF)
 		{
 			btnTxt.transform.localPosition=iniBtnPos;
