@@ -36,6 +36,10 @@ namespace UnityEngine {
 			}
 			return StartCoroutine(routine);
 		}
+
+		public void StopAllCoroutines() {
+			PlayerLoop.StopCoroutines(this);
+		}
 	}
 
 	public class YieldInstruction {

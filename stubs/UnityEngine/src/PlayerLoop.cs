@@ -166,6 +166,15 @@ namespace UnityEngine.Internal {
 			return c;
 		}
 
+		internal static void StopCoroutines(MonoBehaviour b) {
+			foreach (Coroutine c in coroutines.ToArray()) {
+				if (c.owner == b) {
+					c.done = true;
+					coroutines.Remove(c);
+				}
+			}
+		}
+
 		static void Step(Coroutine c) {
 			c.frame = Time.frameCount;
 			c.resumeAt = 0;

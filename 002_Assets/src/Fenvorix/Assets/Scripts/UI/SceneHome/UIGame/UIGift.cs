@@ -118,6 +118,7 @@ public class UIGift : HomeForms
 
     void RefreshItem()
     {
+        StopAllCoroutines();
         StartCoroutine(CreateItem());
     }
 
