@@ -162,13 +162,13 @@ public class UICastle : HomeForms
             Upgrade((int)ptr.targetObj.Data);
         }
 
-        if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP || ptr.evt == POINTER_INFO.INPUT_EVENT.MOVE ||
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.MOVE ||
             ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)
         {
             btnTxt[(int)ptr.targetObj.Data].transform.localPosition = new Vector3(iniBtnPos[(int)ptr.targetObj.Data].x,
                 iniBtnPos[(int)ptr.targetObj.Data].y - 1, iniBtnPos[(int)ptr.targetObj.Data].z);
         }
-        else if (ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE || ptr.evt == POINTER_INFO.INPUT_EVENT.MOVE_OFF ||
+        else if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP || ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE || ptr.evt == POINTER_INFO.INPUT_EVENT.MOVE_OFF ||
                  ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE_OFF)
         {
             btnTxt[(int)ptr.targetObj.Data].transform.localPosition = iniBtnPos[(int)ptr.targetObj.Data];
