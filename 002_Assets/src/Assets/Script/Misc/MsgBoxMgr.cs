@@ -13,7 +13,7 @@ public class MsgBoxMgr : MonoBehaviour
         GameObject tempMsgBoxtemp = GameObject.Find("MsgBox");
         if (tempMsgBoxtemp != null)
         {
-            Destroy(tempMsgBoxtemp);
+            Destroy(tempMsgBoxtemp.transform.parent != null ? tempMsgBoxtemp.transform.parent.gameObject : tempMsgBoxtemp);
         }
 
         GameObject msgBox = Instantiate(Resources.Load("prefab/MsgBox/" + type)) as GameObject;
@@ -70,7 +70,7 @@ public class MsgBoxMgr : MonoBehaviour
         GameObject tempMsgBoxtemp = GameObject.Find("MsgBox");
         if (tempMsgBoxtemp != null)
         {
-            Destroy(tempMsgBoxtemp);
+            Destroy(tempMsgBoxtemp.transform.parent != null ? tempMsgBoxtemp.transform.parent.gameObject : tempMsgBoxtemp);
         }
 
         GameObject msgBox = Instantiate(Resources.Load("prefab/MsgBox/" + type)) as GameObject;
