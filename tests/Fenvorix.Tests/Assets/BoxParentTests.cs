@@ -22,6 +22,10 @@ namespace Fenvorix.Tests.Assets
             GameObject msgBox = Parent(new GameObject("MsgBox"));
             Assert.Throws<ArgumentException>(() => MsgBoxMgr.Show(MsgBoxType.MsgBox_LoginNone, new string[0]));
             Assert.True(msgBox == null);
+
+            GameObject tutorial = Parent(new GameObject("tutorial"));
+            Assert.Throws<ArgumentException>(() => TutorialNotice.Show(Vector3.zero, "", ""));
+            Assert.True(tutorial == null);
         }
     }
 }

@@ -16,7 +16,7 @@ public class TutorialNotice : BasePrefab {
         GameObject go = GameObject.Find("tutorial");
         if (go != null)
         {
-            Destroy(go);
+            Destroy(go.transform.parent.gameObject);
         }
         GameObject tutorialObj = Instantiate(Resources.Load("prefab/Object/tutorialNotice")) as GameObject;
         tutorialObj.name = "tutorial";
