@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.Internal;
 using Xunit;
 
 namespace Fenvorix.Tests.Assets
@@ -14,7 +15,7 @@ namespace Fenvorix.Tests.Assets
             return parent;
         }
 
-        // Show destroys the box it replaces with its parent;
+        // Show destroys the box it replaces with its parent, a closed medal box goes with its parent;
         // the prefabs are not here, so each Show stops at Instantiate after the destroy
         [Fact]
         public void ReplacedOrClosedBoxesGoWithTheirParents()
@@ -26,6 +27,20 @@ namespace Fenvorix.Tests.Assets
             GameObject tutorial = Parent(new GameObject("tutorial"));
             Assert.Throws<ArgumentException>(() => TutorialNotice.Show(Vector3.zero, "", ""));
             Assert.True(tutorial == null);
+
+            MedalInfo.medalMsgBox = new GameObject();
+            GameObject medal = Parent(MedalInfo.medalMsgBox);
+            Assert.Throws<ArgumentException>(() => MedalInfo.Show(Vector3.zero, 1, false, null, null, false));
+            Assert.True(medal == null);
+
+            GameObject closing = new GameObject();
+            closing.AddComponent<UIPanel>();
+            closing.AddComponent<MedalInfo>();  // its Awake stops at the sprites, which are not here
+            GameObject closingParent = Parent(closing);
+            closing.SendMessage("DestroyGameObject");
+
+            PlayerLoop.RunFrame(1f);
+            Assert.True(closingParent == null);
         }
     }
 }

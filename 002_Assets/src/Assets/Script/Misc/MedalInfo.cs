@@ -30,7 +30,7 @@ public class MedalInfo : BasePrefab
     {
         if (medalMsgBox != null)
         {
-            Destroy(medalMsgBox);
+            Destroy(medalMsgBox.transform.parent.gameObject);
         }
 
         medalMsgBox = Instantiate(Resources.Load("prefab/Object/MedalInfo")) as GameObject;
@@ -183,7 +183,7 @@ public class MedalInfo : BasePrefab
 
         panel.Dismiss();
 
-        Destroy(gameObject,0.33f);
+        Destroy(transform.parent.gameObject,0.33f);
     }
 
     void Transform2Target()
