@@ -15,7 +15,7 @@ namespace Fenvorix.Tests.Assets
             return parent;
         }
 
-        // Show destroys the box it replaces with its parent, a closed medal box goes with its parent;
+        // Show destroys the box it replaces with its parent, a closed medal box or form goes with its parent;
         // the prefabs are not here, so each Show stops at Instantiate after the destroy
         [Fact]
         public void ReplacedOrClosedBoxesGoWithTheirParents()
@@ -39,8 +39,14 @@ namespace Fenvorix.Tests.Assets
             GameObject closingParent = Parent(closing);
             closing.SendMessage("DestroyGameObject");
 
+            GameObject form = new GameObject("Quest");
+            form.AddComponent<UIPanel>();
+            form.AddComponent<HomeForms>().InitPanel();
+            GameObject formParent = Parent(form);
+            form.SendMessage("DestroyForm");  // stops at the home scene's banner, which is not here
             PlayerLoop.RunFrame(1f);
             Assert.True(closingParent == null);
+            Assert.True(formParent == null);
         }
     }
 }

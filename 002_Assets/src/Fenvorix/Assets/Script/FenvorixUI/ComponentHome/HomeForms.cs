@@ -38,7 +38,7 @@ public class HomeForms : BasePrefab {
 	protected void DestroyForm()
 	{
 		ag.Dismiss();
-		GameObject.Destroy(gameObject,0.5f);
+		GameObject.Destroy(transform.parent.gameObject,0.5f);
 		curForm = HomeForm.Null;
 		UIHome.instance.ShowBanner(true);
 	}
