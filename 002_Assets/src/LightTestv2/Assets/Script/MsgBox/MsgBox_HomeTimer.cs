@@ -9,6 +9,7 @@ public class MsgBox_HomeTimer : MsgBoxBase
 	public SpriteText timer;
 	
 	MsgBoxConfirmDelegate confirm;
+	DateTime openTime;
 
 	protected override void Awake()
 	{
@@ -47,18 +48,20 @@ public class MsgBox_HomeTimer : MsgBoxBase
 		confirm = callBack;
 		receiveBtn.Text = Data.GetStringName(StringName.GainButton, null);
 		
+		openTime = System.DateTime.Now;
 		InvokeRepeating("RefreshTime", 0.1f, 1);
 	}
 	
 	void RefreshTime()
 	{
-		DateTime now = System.DateTime.Now;
+		DateTime now = openTime;
 		now = now.AddHours(1);
         now = now.AddMinutes(-now.Minute);
         now = now.AddSeconds(-now.Second);
+        now = now.AddMilliseconds(-now.Millisecond);
 		TimeSpan span = now-System.DateTime.Now;
 
-        if (!span.Equals(TimeSpan.Zero))
+        if (span > TimeSpan.Zero)
         {
             string hour = span.Hours >= 10 ? span.Hours.ToString() : "0" + span.Hours.ToString();
             string min = span.Minutes >= 10 ? span.Minutes.ToString() : "0" + span.Minutes.ToString();
