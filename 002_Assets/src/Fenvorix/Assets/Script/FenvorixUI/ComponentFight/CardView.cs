@@ -222,6 +222,7 @@ public class CardView:BasePrefab{
 			{
 				c.a = 1;
 				ps.SetColor(c);
+				CancelInvoke("FadeSprite");
 			}
 		}
 	} 
@@ -230,6 +231,7 @@ public class CardView:BasePrefab{
 	{
 		Show(cardValue);
 		bFadeClear=false;
+		CancelInvoke("FadeSprite");
 		InvokeRepeating("FadeSprite",0.1f,0.03f);
 	}
 	
