@@ -479,7 +479,9 @@ public class MosterFight : BaseObject {
 	}
 	
 	void CallbackFightOver(){
-		FightOver();
+		if (FightOver != null) {
+			FightOver();
+		}
 	}
 
 	void InitGameData() {
