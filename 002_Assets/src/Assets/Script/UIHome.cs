@@ -84,6 +84,8 @@ public class UIHome : BaseScene
 
     private Boolean shake;
 
+    private DateTime timerStart;
+
     public static UIHome instance
     {
         get;
@@ -597,6 +599,7 @@ public class UIHome : BaseScene
             this.moneyRemain.gameObject.SetActiveRecursively(true);
             if (!base.IsInvoking("RefreshTime"))
             {
+                this.timerStart = DateTime.Now;
                 base.InvokeRepeating("RefreshTime", 0.1f, 1f);
             }
         }
@@ -604,12 +607,13 @@ public class UIHome : BaseScene
 
     private void RefreshTime()
     {
-        DateTime dateTime = DateTime.Now;
+        DateTime dateTime = this.timerStart;
         dateTime = dateTime.AddHours(1.0);
         dateTime = dateTime.AddMinutes((double)(-(double)((int)dateTime.Minute)));
         dateTime = dateTime.AddSeconds((double)(-(double)((int)dateTime.Second)));
+        dateTime = dateTime.AddMilliseconds((double)(-dateTime.Millisecond));
         TimeSpan timeSpan = dateTime - DateTime.Now;
-        if (!timeSpan.Equals(TimeSpan.Zero))
+        if (timeSpan > TimeSpan.Zero)
         {
             string text = (timeSpan.Hours >= 10) ? timeSpan.Hours.ToString() : ("0" + timeSpan.Hours);
             string text2 = (timeSpan.Minutes >= 10) ? timeSpan.Minutes.ToString() : ("0" + timeSpan.Minutes);
@@ -625,6 +629,7 @@ public class UIHome : BaseScene
         }
         else
         {
+            this.timerStart = DateTime.Now;
             this.RefreshProduct(true);
         }
     }
