@@ -200,6 +200,7 @@ public class UIHome : BaseScene
             case HomeForm.Quest:
                 MedalInfo.Show(Vector3.zero, questId, true, null, new MedalInfo.OnClickMoreBtnDelegate(this.RefreshQuestList), true);
                 break;
+            case HomeForm.Gift:
             case HomeForm.Rank:
                 MedalInfo.Show(Vector3.zero, questId, true, new MedalInfo.OnClickMoreBtnDelegate(this.LoadQuestAndDestroySelf), new MedalInfo.OnClickMoreBtnDelegate(this.ShowQuestAward), true);
                 break;
