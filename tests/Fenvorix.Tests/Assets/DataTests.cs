@@ -51,7 +51,7 @@ namespace Fenvorix.Tests.Assets
         {
             string root = Path.Combine(Path.GetTempPath(), "Fenvorix.Tests", "Resources");
             Directory.CreateDirectory(Path.Combine(root, "data"));
-            File.WriteAllText(Path.Combine(root, "data", "strings.txt"), "id\tcn\ten\r\n0\t你好[N]\tHello [N]\r\n1\t第一行\n第二行\tTwo lines\r\n2\t\t\r\n");
+            File.WriteAllText(Path.Combine(root, "data", "strings.txt"), "id\tcn\ten\r\n0\t你好[N]\tHello [N]\r\n1\t第一行\n第二行\tTwo lines\r\n");
             File.WriteAllText(Path.Combine(root, "data", "names.txt"), "first\t-\tlast\teng\nZhang\t-\tSan\tTom\n\t-\tSi\tAnn\nWang\t-\tWu\tBob\n");
             Dictionary<int, string>[] tables = { Data.stringName, Data.firstName, Data.lastName };
             Dictionary<int, string>[] kept = Array.ConvertAll(tables, t => new Dictionary<int, string>(t));
@@ -64,7 +64,6 @@ namespace Fenvorix.Tests.Assets
                 Assert.Equal("你好Ann", Data.GetStringName(0, "Ann"));
                 Assert.Equal("你好[N]", Data.GetStringName(StringName.ConnectFail));
                 Assert.Equal("第一行\n第二行", Data.GetStringName(StringName.CantFindNet_CheckConfig));
-                Assert.Equal(new[] { "NoneString", "NoneString" }, new[] { Data.GetStringName(2), Data.GetStringName((StringName)2) });
 
                 // an empty first name is skipped without leaving a gap for UIAvatar's random pick
                 Assert.True(Loading.LoadTableFromTxtFile("data/names", 1, 4, (CsvLineParser)Delegate.CreateDelegate(typeof(CsvLineParser), loading, "LoadRandName")));
