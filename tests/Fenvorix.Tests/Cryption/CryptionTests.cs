@@ -19,10 +19,10 @@ namespace Fenvorix.Tests.Cryption
         [Fact]
         public void DecryptWithTheSameKeyGivesTheTextBackAndAnotherKeyGivesNull()
         {
-            string secret = Li.Cryption.Encrypt("device-1234", "iv42", "key1234567");
+            string secret = Li.Cryption.Encrypt("device-1234", "key42", "iv1234567");
             Assert.Matches("^[0-9A-F]+$", secret);
-            Assert.Equal("device-1234", Li.Cryption.Decrypt(secret, "iv42", "key1234567"));
-            Assert.Null(Li.Cryption.Decrypt(secret, "iv43", "key1234567"));
+            Assert.Equal("device-1234", Li.Cryption.Decrypt(secret, "key42", "iv1234567"));
+            Assert.Null(Li.Cryption.Decrypt(secret, "key43", "iv1234567"));
         }
 
         [Fact]
