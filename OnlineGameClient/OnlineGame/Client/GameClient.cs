@@ -82,16 +82,16 @@ namespace Li.OnlineGame.Client
         private void ThreadProc()
         {
             int minInterval = 50;
-            long prev, curTime;
+            long prev, elapsed;
             prev = DateTime.Now.Ticks;
             while (running)
             {
-                curTime = (DateTime.Now.Ticks - prev) / 10000;
+                elapsed = (DateTime.Now.Ticks - prev) / TimeSpan.TicksPerMillisecond;
                 prev = DateTime.Now.Ticks;
-                Update((int)curTime);
-                curTime = (DateTime.Now.Ticks - prev) / 10000;
-                if (curTime < minInterval)
-                    System.Threading.Thread.Sleep(minInterval - (int)curTime);
+                Update((int)elapsed);
+                elapsed = (DateTime.Now.Ticks - prev) / TimeSpan.TicksPerMillisecond;
+                if (elapsed < minInterval)
+                    System.Threading.Thread.Sleep(minInterval - (int)elapsed);
             } // end of while
         } // end of ThreadProc
         public void StopThread()

@@ -143,7 +143,7 @@ namespace Li.OnlineGame.Client
         void OnPkgPing(Packet pk)
         {
             PacketInt64 pkInt = (PacketInt64)pk;
-            curPing = (DateTime.Now.Ticks - pkInt.num) / 10000;
+            curPing = (DateTime.Now.Ticks - pkInt.num) / TimeSpan.TicksPerMillisecond;
         } // end of OnPkgPing
         public void EchoServer()
         {
