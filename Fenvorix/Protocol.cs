@@ -43,7 +43,7 @@ namespace Fenvorix
 			Packet.RegisterPacket((int)PacketIdS2C.EnemyReady, new TemplatePacketCreator<PacketSimple>());
 			Packet.RegisterPacket((int)PacketIdS2C.EnemyLeave, new TemplatePacketCreator<PacketSimple>());
 			Packet.RegisterPacket((int)PacketIdS2C.StateChanged, new TemplatePacketCreator<PacketSimple>());
-			Packet.RegisterPacket(1012, new TemplatePacketCreator<PacketSimple>());
+			Packet.RegisterPacket((int)PacketIdS2C.FightBegin, new TemplatePacketCreator<PacketSimple>());
 			Packet.RegisterPacket((int)PacketIdS2C.CardList, new TemplatePacketCreator<PacketCardList>());
 			Packet.RegisterPacket((int)PacketIdS2C.EnemyShowCards, new TemplatePacketCreator<PacketEnemyShowCardList>());
 			Packet.RegisterPacket((int)PacketIdS2C.EnemyChipIn, new TemplatePacketCreator<PacketSimple>());
@@ -57,7 +57,7 @@ namespace Fenvorix
 			Packet.RegisterPacket((int)PacketIdS2C.BaseAlms, new TemplatePacketCreator<PacketSimple>());
 			Packet.RegisterPacket((int)PacketIdS2C.PosInList, new TemplatePacketCreator<Packet2Int>());
 			Packet.RegisterPacket((int)PacketIdS2C.Bulletin, new TemplatePacketCreator<PacketBulletin>());
-			Packet.RegisterPacket(1026, new TemplatePacketCreator<PacketSimple>());
+			Packet.RegisterPacket((int)PacketIdS2C.QuestAward, new TemplatePacketCreator<PacketSimple>());
 			Packet.RegisterPacket((int)PacketIdS2C.QuestState, new TemplatePacketCreator<PacketQuestState>());
 			Packet.RegisterPacket((int)PacketIdS2C.ToolKeekCard, new TemplatePacketCreator<Packet2Int>());
 			Packet.RegisterPacket((int)PacketIdS2C.ToolChangeCard, new TemplatePacketCreator<Packet2Int>());
@@ -65,8 +65,8 @@ namespace Fenvorix
 			Packet.RegisterPacket((int)PacketIdS2C.GiftReceived, new TemplatePacketCreator<PacketSimple>());
 			
 			Packet.RegisterPacket((int)PacketIdS2C.EnemyGiveUp, new TemplatePacketCreator<PacketSimple>());
-			Packet.RegisterPacket(2003, new TemplatePacketCreator<PacketTableList>());
-			Packet.RegisterPacket(2001, new TemplatePacketCreator<PacketSimple>());
+			Packet.RegisterPacket((int)PacketIdGM.TableList, new TemplatePacketCreator<PacketTableList>());
+			Packet.RegisterPacket((int)PacketIdGM.OnlineCount, new TemplatePacketCreator<PacketSimple>());
 		}
 	}
 	
