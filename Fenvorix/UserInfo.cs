@@ -533,7 +533,7 @@ namespace Fenvorix
             return false;
         }
 
-        public void ReclacQuestList()
+        public void RecalcQuestList()
         {
             showQuestList[0].Clear();
             showQuestList[1].Clear();

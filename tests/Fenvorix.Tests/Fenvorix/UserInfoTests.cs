@@ -116,17 +116,17 @@ namespace Fenvorix.Tests.Fenvorix
         public void ShownQuestsFollowTheirDependencyAndAwardsAreListed()
         {
             UserInfo u = new UserInfo();
-            u.ReclacQuestList();
+            u.RecalcQuestList();
             Assert.Equal(new[] { 1 }, u.showQuestList[0]);
             Assert.Equal(new[] { 3, 4 }, u.showQuestList[1]);
             Assert.Empty(u.showAwardList);
 
             u.SetQuestState(1, QuestState.AwardReceived);
-            u.ReclacQuestList();
+            u.RecalcQuestList();
             Assert.Equal(new[] { 2 }, u.showQuestList[0]);
             Assert.Equal(new[] { 1 }, u.showAwardList);
             u.SetQuestState(2, QuestState.AwardReceived);
-            u.ReclacQuestList();
+            u.RecalcQuestList();
             Assert.Equal(new[] { 2 }, u.showAwardList);
         }
     }

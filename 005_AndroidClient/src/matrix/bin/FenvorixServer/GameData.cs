@@ -171,7 +171,7 @@ namespace FenvorixClient
             PacketUserInfo userInfoPacket = (PacketUserInfo)pk;
             info = userInfoPacket.info;
             StaticData.RecalcAllQuestState(info, null);
-            info.ReclacQuestList();
+            info.RecalcQuestList();
             (owner as FenvorixGameClient).view.OnUserInfo(userInfoPacket.info);
         }
 
@@ -378,7 +378,7 @@ namespace FenvorixClient
         {
             PacketQuestState pks = (PacketQuestState)pk;
             info.SetQuestState(pks.questId, pks.newState);
-            info.ReclacQuestList();
+            info.RecalcQuestList();
             if (pks.newState == QuestState.Finished)
                 (owner as FenvorixGameClient).view.OnQuestFinished(pks.questId);
             else if (pks.newState == QuestState.AwardReceived)
