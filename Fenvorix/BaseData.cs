@@ -537,7 +537,7 @@ namespace Fenvorix
             return board.Count;
         }
 
-        public static void Addbulletin(BulletinId id, string strParam, int nParam)
+        public static void AddBulletin(BulletinId id, string strParam, int nParam)
         {
             lock (((System.Collections.ICollection)board).SyncRoot)
             {

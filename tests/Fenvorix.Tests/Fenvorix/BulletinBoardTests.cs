@@ -11,7 +11,7 @@ namespace Fenvorix.Tests.Fenvorix
         {
             BulletinBoard.RemoveExpiredBulletin(DateTime.MaxValue);
             for (int i = 0; i < BulletinBoard.maxBulletinCount + 1; ++i)
-                BulletinBoard.Addbulletin(BulletinId.GainAward, "p" + i, i);
+                BulletinBoard.AddBulletin(BulletinId.GainAward, "p" + i, i);
             Assert.Equal(BulletinBoard.maxBulletinCount, BulletinBoard.Count());
             Assert.Equal(1, BulletinBoard.SnapBoard()[0].nParam);
 
