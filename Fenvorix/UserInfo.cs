@@ -407,8 +407,8 @@ namespace Fenvorix
         {
             if (level < Const.maxLevel - 1)
             {
-                CastleInfo lastCastleInfo = StaticData.castleInfo[level + 1];
-                if (money >= lastCastleInfo.upgradeMoney && items[lastCastleInfo.upgradeItemType - 1] >= lastCastleInfo.upgradeItemCount)
+                CastleInfo nextCastleInfo = StaticData.castleInfo[level + 1];
+                if (money >= nextCastleInfo.upgradeMoney && items[nextCastleInfo.upgradeItemType - 1] >= nextCastleInfo.upgradeItemCount)
                 {
                     return true;
                 }
@@ -434,12 +434,12 @@ namespace Fenvorix
                 }
                 else
                 {
-                    CastleInfo lastCastleInfo = StaticData.castleInfo[level + 1];
-                    if (money >= lastCastleInfo.upgradeMoney && items[lastCastleInfo.upgradeItemType - 1] >= lastCastleInfo.upgradeItemCount)
+                    CastleInfo nextCastleInfo = StaticData.castleInfo[level + 1];
+                    if (money >= nextCastleInfo.upgradeMoney && items[nextCastleInfo.upgradeItemType - 1] >= nextCastleInfo.upgradeItemCount)
                     {
-                        deltaMoney = -lastCastleInfo.upgradeMoney;
+                        deltaMoney = -nextCastleInfo.upgradeMoney;
                         money += deltaMoney;
-                        items[lastCastleInfo.upgradeItemType - 1] -= lastCastleInfo.upgradeItemCount;
+                        items[nextCastleInfo.upgradeItemType - 1] -= nextCastleInfo.upgradeItemCount;
                         ++level;
                         return true;
                     }
