@@ -97,8 +97,7 @@ namespace Fenvorix
 
         public CardsValue GetCardsValue()
         {
-            int[] xsCards = Card.SortCopyCards(cards);
-            return Card.CalcCardsValue5(xsCards);
+            return Card.CalcCardsValue5(Card.SortCopyCards(cards));
         }
 
         public int TotalWager(int baseWager)

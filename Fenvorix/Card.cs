@@ -381,8 +381,7 @@ namespace Fenvorix
 			Sort(arr2);
 			CardsValue cv1 = CalcCardsValue(arr1);
 			CardsValue cv2 = CalcCardsValue(arr2);
-			bool b = cv1 > cv2;
-			return b;
+			return cv1 > cv2;
 		}
 
 
