@@ -277,7 +277,7 @@ namespace Fenvorix
             {
                 bw.Write(qid);
             }
-            for (int i = 0; i < 6; ++i)
+            for (int i = 0; i < toolsRemain.Length; ++i)
             {
                 bw.Write(toolsRemain[i]);
             }
@@ -327,7 +327,7 @@ namespace Fenvorix
                 int q = br.ReadInt32();
                 showAwardList.Add(q);
             }
-            for (int i = 0; i < 6; ++i)
+            for (int i = 0; i < toolsRemain.Length; ++i)
             {
                 toolsRemain[i] = br.ReadInt32();
             }
