@@ -21,7 +21,7 @@ namespace UnityPlayer {
 			Application.levelNames = Enum.GetNames(typeof(Scene));
 			Application.levelLoader = OnLevelLoaded;
 			Directory.CreateDirectory(Application.persistentDataPath);
-			// this client is the Android one (005_AndroidClient), not the editor
+			// this client is the Android one (FenvorixClient), not the editor
 			Application.platform = RuntimePlatform.Android;
 
 			// the Loading scene's persistent object
