@@ -231,7 +231,7 @@ namespace FenvorixClient
                 if (curRoomId >= 3 && m == GetRoomInfo(curRoomId).minMoneyLimit*2)
                 {
                     Bulletin bul = new Bulletin();
-                    bul.id = curRoomId == 3 ? 3 : 4;
+                    bul.id = curRoomId == 3 ? (int)BulletinId.FullWin3 : (int)BulletinId.FullWin4;
                     bul.strparam = info.nickName;
                     bul.nParam = m;
                     BulletinBoard.AddToFirst(bul);
@@ -239,7 +239,7 @@ namespace FenvorixClient
                 if(cv.cardsType == CardsType.StraightFlush)
                 {
                     Bulletin bul = new Bulletin();
-                    bul.id = 8;
+                    bul.id = (int)BulletinId.WinWithStraight;
                     bul.strparam = info.nickName;
                     bul.nParam = 0;
                     BulletinBoard.AddToFirst(bul);
@@ -247,7 +247,7 @@ namespace FenvorixClient
                 if(cv.cardsType == CardsType.FourOfKind)
                 {
                     Bulletin bul = new Bulletin();
-                    bul.id = 7;
+                    bul.id = (int)BulletinId.WinWithFour;
                     bul.strparam = info.nickName;
                     bul.nParam = cv.valCards[0];
                     BulletinBoard.AddToFirst(bul);
