@@ -210,7 +210,7 @@ namespace FenvorixClient
                 if (info.curComboWin > info.combo)
                     info.combo = info.curComboWin;
                 // 如果赢了大牌型，统计一下
-                if ((int)cv.cardsType >= 3)
+                if (cv.cardsType >= CardsType.ThreeOfKind)
                     info.winWithType[CardsType.StraightFlush - cv.cardsType]++;
             }
             else

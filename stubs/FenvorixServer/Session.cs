@@ -395,7 +395,7 @@ namespace FenvorixServer
                 user.curComboWin++;
                 if (user.curComboWin > user.combo)
                     user.combo = user.curComboWin;
-                if ((int)cv.cardsType >= 3)
+                if (cv.cardsType >= CardsType.ThreeOfKind)
                     user.winWithType[CardsType.StraightFlush - cv.cardsType]++;
                 enemy.money -= enemyState.TotalWager(room.baseWager);
             }
