@@ -420,7 +420,7 @@ namespace FenvorixClient
 
         public void OnAttach()
         {
-            owner.netConn.AddPacketHandler(4, new PacketHandler(OnChatPacket));
+            owner.netConn.AddPacketHandler((ushort)PacketType.Chat, new PacketHandler(OnChatPacket));
         }
 
         public void OnDetach()
