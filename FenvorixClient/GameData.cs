@@ -92,14 +92,14 @@ namespace FenvorixClient
 
         void OnPkgGoldInfo(Packet pk)
         {
-            var info = pk as PacketSimple;
-            this.info.gold = info.num;
+            var pks = pk as PacketSimple;
+            info.gold = pks.num;
             (owner as FenvorixGameClient).view.OnGoldInfo();
         }
         void OnPkgMoneyInfo(Packet pk)
         {
-            var info = pk as PacketSimple;
-            this.info.money = info.num;
+            var pks = pk as PacketSimple;
+            info.money = pks.num;
             (owner as FenvorixGameClient).view.OnMoneyInfo();
         }
         void OnPacketEnemyMoney(Packet pk)
