@@ -477,8 +477,7 @@ namespace FenvorixClient
 			{
 				if (gameData.enemyState.showCards.Length != 3)
 					return 0.0f;
-				float rtVal = Fenvorix.TwoCard.CalcWinRate(gameData.enemyState.showCards, remainCards, Fenvorix.Card.CalcCardsValue(gameData.myState.cards));
-				return rtVal;
+				return Fenvorix.TwoCard.CalcWinRate(gameData.enemyState.showCards, remainCards, Fenvorix.Card.CalcCardsValue(gameData.myState.cards));
 			}
 			catch(System.Exception E)
 			{
