@@ -278,7 +278,7 @@ namespace FenvorixClient
 			gameData.myState = new UserGameStateInfo();
 			gameData.enemyState = new UserGameStateInfo();
 			gameData.enemyLeaveTable = false;
-			toolUsed = new int[6];
+			toolUsed = new int[(int)ToolType.Max];
 			remainCards = Fenvorix.Card.NewRandomCardList(RndGen);
 			((FenvorixGameClient)owner).view.OnFightBegin();
 		}
@@ -441,7 +441,7 @@ namespace FenvorixClient
 				}
 				break;
 			case ToolType.ChangeCard:
-				if((int)gameData.curState >= (int)GameState.ShowResult)
+				if(gameData.curState >= GameState.ShowResult)
 					return ToolRefuseReason.WrongState;
 				if(targetCard >= Const.c_HandCardCount)
 					return ToolRefuseReason.WrongCard;
