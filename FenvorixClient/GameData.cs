@@ -443,8 +443,8 @@ namespace FenvorixClient
     // 排行榜类型, 同TopListInfo.listType
     public enum TopListType
     {
-        toplIST_MONEY = 0,
-        toplIST_WIN = 1,
+        TOPLIST_MONEY = 0,
+        TOPLIST_WIN = 1,
     }
 
     public class FenvorixGameClient : GameClient

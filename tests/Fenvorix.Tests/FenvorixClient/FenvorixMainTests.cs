@@ -41,7 +41,7 @@ namespace Fenvorix.Tests.FenvorixClient
             user.info.win = 2;
             PacketToplist top = Game.Create<PacketToplist>(PacketIdS2C.Toplist);
             top.info = new TopListInfo();
-            top.info.listType = (int)TopListType.toplIST_WIN;
+            top.info.listType = (int)TopListType.TOPLIST_WIN;
             top.info.datetime = 12345;
             top.info.toplist = new List<UserShortInfo>();
             PacketBulletin bul = Game.Create<PacketBulletin>(PacketIdS2C.Bulletin);

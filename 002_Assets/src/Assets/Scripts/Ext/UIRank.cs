@@ -98,11 +98,11 @@ public class UIRank : HomeForms {
 			itemIdx = 0;
 		}
 		
-		stTitle[3].gameObject.SetActiveRecursively(curItem == (int)FenvorixClient.TopListType.toplIST_WIN);
-		stMyInfo[3].gameObject.SetActiveRecursively(curItem == (int)FenvorixClient.TopListType.toplIST_WIN);
-		psMozuanIcon.gameObject.SetActiveRecursively(curItem == (int)FenvorixClient.TopListType.toplIST_MONEY);
+		stTitle[3].gameObject.SetActiveRecursively(curItem == (int)FenvorixClient.TopListType.TOPLIST_WIN);
+		stMyInfo[3].gameObject.SetActiveRecursively(curItem == (int)FenvorixClient.TopListType.TOPLIST_WIN);
+		psMozuanIcon.gameObject.SetActiveRecursively(curItem == (int)FenvorixClient.TopListType.TOPLIST_MONEY);
 		
-		if(curItem == (int)FenvorixClient.TopListType.toplIST_MONEY) {
+		if(curItem == (int)FenvorixClient.TopListType.TOPLIST_MONEY) {
 			stTitle[2].transform.localPosition = new Vector3(140, 0, -1);
 			if(global.isCnDevice()) {
 				stTitle[2].transform.localPosition = new Vector3(120, 0, -1);
@@ -110,7 +110,7 @@ public class UIRank : HomeForms {
 			stMyInfo[2].transform.localPosition = new Vector3(140, 0, -1);
 			rbtnChoose[0].transform.localPosition = new Vector3(-210, 0, -1);
 			rbtnChoose[1].transform.localPosition = new Vector3(-80, 0, 1);
-		}else if(curItem == (int)FenvorixClient.TopListType.toplIST_WIN) {
+		}else if(curItem == (int)FenvorixClient.TopListType.TOPLIST_WIN) {
 			stTitle[2].transform.localPosition = new Vector3(70, 0, -1);
 			stMyInfo[2].transform.localPosition = new Vector3(90, 0, -1);
 			rbtnChoose[0].transform.localPosition = new Vector3(-210, 0, 1);
@@ -132,13 +132,13 @@ public class UIRank : HomeForms {
 			PrefabRankItem item = lic.gameObject.GetComponent<PrefabRankItem>();
 			item.ShowCrown((i+itemIdx) < 3, (i+itemIdx));
 			item.SetBgState(gameData.toplists[curItem].toplist[i + itemIdx].serial == gameData.info.serial);
-			if(curItem == (int)FenvorixClient.TopListType.toplIST_MONEY) {
+			if(curItem == (int)FenvorixClient.TopListType.TOPLIST_MONEY) {
 				item.InitWithString(curItem, new string[]{
 					(i + itemIdx + 1).ToString(),
 					gameData.toplists[curItem].toplist[i + itemIdx].nickName,
 					gameData.toplists[curItem].toplist[i + itemIdx].money.ToString()
 				});
-			}else if(curItem == (int)FenvorixClient.TopListType.toplIST_WIN) {
+			}else if(curItem == (int)FenvorixClient.TopListType.TOPLIST_WIN) {
 				item.InitWithString(curItem, new string[]{
 					(i + itemIdx + 1).ToString(),
 					gameData.toplists[curItem].toplist[i + itemIdx].nickName,
@@ -161,11 +161,11 @@ public class UIRank : HomeForms {
 	}
 	
 	void RefreshTitleInfo(int type) {
-		if(type == (int)FenvorixClient.TopListType.toplIST_MONEY) {
+		if(type == (int)FenvorixClient.TopListType.TOPLIST_MONEY) {
 			stTitle[0].Text = Data.GetStringName(StringName.Rank);
 			stTitle[1].Text = Data.GetStringName(StringName.NickName);
 			stTitle[2].Text = Data.GetStringName(StringName._Mojin);
-		}else if(type == (int)FenvorixClient.TopListType.toplIST_WIN) {
+		}else if(type == (int)FenvorixClient.TopListType.TOPLIST_WIN) {
 			for(int i = 0; i < stTitle.Length; i++) 
 				stTitle[i].Text = Data.GetStringName(StringName.Rank + i);
 		}
@@ -174,9 +174,9 @@ public class UIRank : HomeForms {
 	void RefreshUserInfo(int type) {
 		stMyInfo[0].Text = gameData.posInToplist[type] > 0 ? gameData.posInToplist[type].ToString() : "??";
 		stMyInfo[1].Text = gameData.info.nickName;
-		if(type == (int)FenvorixClient.TopListType.toplIST_MONEY) {
+		if(type == (int)FenvorixClient.TopListType.TOPLIST_MONEY) {
 			stMyInfo[2].Text = gameData.info.money.ToString();
-		}else if(type == (int)FenvorixClient.TopListType.toplIST_WIN) {
+		}else if(type == (int)FenvorixClient.TopListType.TOPLIST_WIN) {
 			stMyInfo[2].Text = gameData.info.win.ToString();
 			stMyInfo[3].Text = (gameData.info.winRate * 100).ToString("0.00") + "%";
 		}
