@@ -161,9 +161,9 @@ namespace FenvorixServer
             PacketLogin pkg = (PacketLogin)pk;
             bool register = pk.id == (ushort)PacketType.Register;
             PacketType resId = register ? PacketType.RegisterRes : PacketType.LoginRes;
-            int seedBase = seed % 10000;
-            string name = Cryption.Decrypt(pkg.loginName, "iv" + seedBase, "key" + pkg.encryptIv);
-            string password = Cryption.Decrypt(pkg.password, "iv" + (seedBase + 12345), "key" + (pkg.encryptIv + 54321));
+            int versionSignBase = seed % 10000;
+            string name = Cryption.Decrypt(pkg.loginName, "iv" + versionSignBase, "key" + pkg.encryptIv);
+            string password = Cryption.Decrypt(pkg.password, "iv" + (versionSignBase + 12345), "key" + (pkg.encryptIv + 54321));
             if (name == null || password == null)
             {
                 SendResult(resId, 3, "bad login packet");
