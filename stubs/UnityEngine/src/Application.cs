@@ -33,7 +33,7 @@ namespace UnityEngine {
 		public static int loadedLevel { get; private set; }
 		public static bool isLoadingLevel { get; private set; }
 
-		// The game's Assets folder: by default 002_Assets/src/Assets found above the current or the program's folder.
+		// The game's Assets folder: by default Assembly-CSharp/Assets found above the current or the program's folder.
 		public static string dataPath {
 			get {
 				if (data == null) {
@@ -56,8 +56,8 @@ namespace UnityEngine {
 
 		static string FindAssets(string dir) {
 			for (DirectoryInfo d = new DirectoryInfo(dir); d != null; d = d.Parent) {
-				if (Directory.Exists(Path.Combine(d.FullName, "002_Assets"))) {
-					return Path.Combine(d.FullName, "002_Assets", "src", "Assets");
+				if (Directory.Exists(Path.Combine(d.FullName, "Assembly-CSharp"))) {
+					return Path.Combine(d.FullName, "Assembly-CSharp", "Assets");
 				}
 			}
 			return null;
