@@ -1213,7 +1213,7 @@ public class UIFight: BaseScene
 			Utility.audioPlayer.PlaySnd("sound/win");
 			MsgBoxMgr.Show(MsgBoxType.MsgBox_FightResult, 
 				new string[]{Data.GetStringName(StringName._Mojin) + ":",
-				Data.GetStringName(StringName.Software + winItem - 1) + ":"},
+				Data.GetStringName(StringName.YueShi + winItem - 1) + ":"},
 				
 				OnReady, new string[]{winGold.ToString(), winItemCount.ToString()}, Go2Arena,  null, 
 				0, 0,null, winGold > 0, string.Empty, winItem -1);

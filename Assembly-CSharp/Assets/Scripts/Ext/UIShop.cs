@@ -130,7 +130,7 @@ public class UIShop : HomeForms {
 
 				if(StaticData.d2gInfo[i].gold > 0) {
 					if(discount_count > 0) {
-						strDicount = Data.GetStringName(StringName.Disc20 + discount_count - 1);
+						strDicount = Data.GetStringName(StringName.NineDicount + discount_count - 1);
 					}
 					lic.gameObject.GetComponent<prefabShopItem>().InitWithFormat(
 						1, i,

@@ -356,9 +356,6 @@ public enum StringName
     ToolName = 323,//323-325：窥视、隐藏、换牌
     ToolDesc = 326,//326-328
     CanUseInCheatTime = 329,//329-331
-    Disc20 = NineDicount,//5个折扣标签
-    C = Kninght,//爵位名称
-    Software = YueShi,//物品名称
     EnemyUseWeek = 340,//对手使用了魔法削弱
     EnemyUseHide, //对手使用了魔法隐蔽
     EnemyUseChange, //对手使用了魔法变更

@@ -26,7 +26,7 @@ public class InfoBox : BasePrefab {
 		content[0].Text = (curUser.level + 1).ToString();
 		content[1].Text = showMoneyNum ? curUser.money.ToString() : "????";
 		content[2].Text = curUser.gold.ToString();
-		content[3].Text = Data.GetStringName(StringName.C + curUser.rank);
+		content[3].Text = Data.GetStringName(StringName.Kninght + curUser.rank);
 		content[4].Text = (curUser.win + curUser.lose).ToString();
 		content[5].Text = (curUser.winRate * 100).ToString("0.00") + "%";
 		
