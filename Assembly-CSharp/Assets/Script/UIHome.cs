@@ -366,7 +366,7 @@ public class UIHome : BaseScene
 
     private string GetRankName(int idx)
     {
-        return Data.GetStringName(35 + idx, null);
+        return Data.GetStringName(StringName.Kninght + idx, null);
     }
 
     public void RefreshInfo()

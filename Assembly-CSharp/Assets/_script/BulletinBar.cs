@@ -80,12 +80,12 @@ public class BulletinBar : MonoBehaviour
 			str = bul.strparam;
 			break;
 		case BulletinId.UpgradeCastle:			
-			str = Data.GetStringName(151, bul.strparam);
+			str = Data.GetStringName(StringName.CastleUpTo, bul.strparam);
 			str = str.Replace("[I]", (bul.nParam + 1).ToString());
 			break;
 		case BulletinId.UpgradeRank:
-			str = Data.GetStringName(150, bul.strparam);
-			str = str.Replace("[I]", Data.GetStringName(35 + bul.nParam));
+			str = Data.GetStringName(StringName.LevelUpTo, bul.strparam);
+			str = str.Replace("[I]", Data.GetStringName(StringName.Kninght + bul.nParam));
 			break;
 		case BulletinId.FullWin3:
 			str = Data.GetStringName(148, bul.strparam);

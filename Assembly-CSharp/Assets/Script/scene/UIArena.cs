@@ -54,7 +54,7 @@ public class UIArena : BaseScene
         //如果货币不足则进行提示到商店购买
         if (!userData.CanEnterRoom(1))
         {
-            MsgBox_HomeInfo.Show(new string[] { Data.GetStringName(StringName.MoneyOff, ((UserShortInfo)userData.info).money.ToString()) }, GetAlmAndGoShop, OnGetAlms, Data.GetStringName(119), false);
+            MsgBox_HomeInfo.Show(new string[] { Data.GetStringName(StringName.MoneyOff, ((UserShortInfo)userData.info).money.ToString()) }, GetAlmAndGoShop, OnGetAlms, Data.GetStringName(StringName.BuyDiamond), false);
         }
         else
         {
@@ -63,7 +63,7 @@ public class UIArena : BaseScene
             {
                 if (!userData.CanEnterRoom(curRoom))
                 {
-                    MsgBox_HomeInfo.Show(new string[] { "\n" + Data.GetStringName(120) }, Go2HomeOpenShop, null, Data.GetStringName(119), false);               
+                    MsgBox_HomeInfo.Show(new string[] { "\n" + Data.GetStringName(StringName.NotEnoughtInThisArena) }, Go2HomeOpenShop, null, Data.GetStringName(StringName.BuyDiamond), false);               
                 }
             }
         }       
@@ -183,7 +183,7 @@ public class UIArena : BaseScene
             btnTitle[i].Text = Data.GetStringName(StringName.BottomDiamond, null) + ":";
             btnTitlePos[i] = btnTitle[i].transform.localPosition;
 
-            roomOut[i].Text = Data.GetStringName(131);
+            roomOut[i].Text = Data.GetStringName(StringName.Output);
             roomOutPos[i] = roomOut[i].transform.localPosition;
 
             iconPos[i] = icon[i].transform.localPosition;
@@ -214,7 +214,7 @@ public class UIArena : BaseScene
             if (ptr.hitInfo.collider.gameObject.name.Contains("roomback"))
             {
                 int roomId = Convert.ToInt32(ptr.hitInfo.collider.gameObject.name.Replace("roomback", string.Empty));
-                string strShowContent = Data.GetStringName(roomId + 35 -1);
+                string strShowContent = Data.GetStringName(StringName.Kninght + roomId - 1);
                 MsgBoxMgr.Show(MsgBoxType.MsgBox_HomeInfo, new string[] { Data.GetStringName(StringName.UShouldUpgradeUrRank2EnterArena, strShowContent) }, Go2HomeOpenCastle, null, null, null, 0, 0, null, false, Data.GetStringName(StringName.UpgradeRankButton), 0);
             }
             else if (ptr.hitInfo.collider.gameObject.name == "avatar")
@@ -242,7 +242,7 @@ public class UIArena : BaseScene
     //获取勋位名称
     private string GetRankName(int idx)
     {
-        return Data.GetStringName(35 + idx);
+        return Data.GetStringName(StringName.Kninght + idx);
     }
 
     //帮助
@@ -283,7 +283,7 @@ public class UIArena : BaseScene
 
         for (int i = 0; i < item.Length; i++)
         {
-            item[i].Text = Data.GetStringName(29 + i) + ":" + userData.info.items[i];
+            item[i].Text = Data.GetStringName(StringName.YueShi + i) + ":" + userData.info.items[i];
         }
     }
 
@@ -360,7 +360,7 @@ public class UIArena : BaseScene
     {
         if(((UserShortInfo)userData.info).money < userData.GetRoomInfo(curRoom).minMoneyLimit)
         {
-            MsgBox_HomeInfo.Show(new String[] { "\n" + Data.GetStringName(StringName.NotEnoughtDiamond2ExploreArena) + Data.GetStringName(StringName.UNeedDiamond2Support, userData.GetRoomInfo(curRoom).minMoneyLimit.ToString()) }, Go2HomeOpenShop, null, Data.GetStringName(119), false);
+            MsgBox_HomeInfo.Show(new String[] { "\n" + Data.GetStringName(StringName.NotEnoughtDiamond2ExploreArena) + Data.GetStringName(StringName.UNeedDiamond2Support, userData.GetRoomInfo(curRoom).minMoneyLimit.ToString()) }, Go2HomeOpenShop, null, Data.GetStringName(StringName.BuyDiamond), false);
         }
         else if (GameClientSingleton.Instance().dataComponent.ChangeRoom(curRoom))
         {

@@ -197,7 +197,7 @@ public class UICastle : HomeForms
             contentCastle[0].Text = Fenvorix.StaticData.castleInfo[gameData.info.level + 1].upgradeMoney.ToString();
             Utility.textMgr.SpriteTextCat(contentCastle[0], titleCastle[0], 5.0f, 0.0f);
 
-            titleCastle[1].Text = Data.GetStringName(29 + (Fenvorix.StaticData.castleInfo[gameData.info.level + 1].upgradeItemType - 1)) + ":";
+            titleCastle[1].Text = Data.GetStringName(StringName.YueShi + (Fenvorix.StaticData.castleInfo[gameData.info.level + 1].upgradeItemType - 1)) + ":";
             contentCastle[1].Text = Fenvorix.StaticData.castleInfo[gameData.info.level + 1].upgradeItemCount.ToString();
             Utility.textMgr.SpriteTextCat(contentCastle[1], titleCastle[1], 5.0f, 0.0f);
         }
@@ -213,7 +213,7 @@ public class UICastle : HomeForms
         //秘宝信息
         for (int i = 0; i < info.Length; i++)
         {
-            info[i].Text = Data.GetStringName(29 + i) + ":" + gameData.info.items[i];
+            info[i].Text = Data.GetStringName(StringName.YueShi + i) + ":" + gameData.info.items[i];
         }
         yield return null;
     }
@@ -240,7 +240,7 @@ public class UICastle : HomeForms
 
     string GetRankName(int idx)
     {
-        return Data.GetStringName(35 + idx);
+        return Data.GetStringName(StringName.Kninght + idx);
     }
 
     void RefreshRankInfo()

@@ -150,12 +150,12 @@ public class UIQuest : HomeForms
             else if (info.targetType == Fenvorix.QuestTargetType.Money)
             {
                 MsgBox_HomeInfo.Show(new string[] { "\n" + Data.GetStringName(144) },
-                                      LoadShopAndDestroySelf, null, Data.GetStringName(119), false);
+                                      LoadShopAndDestroySelf, null, Data.GetStringName(StringName.BuyDiamond), false);
             }
             else if (info.targetType == Fenvorix.QuestTargetType.Gold)
             {
-                MsgBox_HomeInfo.Show(new string[] { "\n\n" + Data.GetStringName(112) },
-                                      LoadShopAndDestroySelf, null, Data.GetStringName(103), false);
+                MsgBox_HomeInfo.Show(new string[] { "\n\n" + Data.GetStringName(StringName.GoldIsNotEnought) },
+                                      LoadShopAndDestroySelf, null, Data.GetStringName(StringName.BuyButton), false);
             }
         }
     }
