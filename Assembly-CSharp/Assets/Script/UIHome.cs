@@ -312,15 +312,15 @@ public class UIHome : BaseScene
                 this.maskGo[1] = Mask.Show(new Vector3(0f, -390f * CommFuc.GetCurScreenDelta().y, -20f), new Vector3((float)Screen.width, 180f * CommFuc.GetCurScreenDelta().y));
                 if (Screen.height == 1280)
                 {
-                    TutorialNotice.Show(new Vector3(0f, -200f * CommFuc.GetCurScreenDelta().y, -25f), Data.GetStringName(StringName.SceneTutorial1, null), string.Empty, true, new TutorialNotice.OnTutorialNoticeCloseDelegate(this.OnSceneTutorialChanged));
+                    TutorialNotice.Show(new Vector3(0f, -200f * CommFuc.GetCurScreenDelta().y, Constant.NoticeLayer), Data.GetStringName(StringName.SceneTutorial1, null), string.Empty, true, new TutorialNotice.OnTutorialNoticeCloseDelegate(this.OnSceneTutorialChanged));
                 }
                 else if (Screen.height == 960)
                 {
-                    TutorialNotice.Show(new Vector3(0f, -260f * CommFuc.GetCurScreenDelta().y, -25f), Data.GetStringName(StringName.SceneTutorial1, null), string.Empty, true, new TutorialNotice.OnTutorialNoticeCloseDelegate(this.OnSceneTutorialChanged));
+                    TutorialNotice.Show(new Vector3(0f, -260f * CommFuc.GetCurScreenDelta().y, Constant.NoticeLayer), Data.GetStringName(StringName.SceneTutorial1, null), string.Empty, true, new TutorialNotice.OnTutorialNoticeCloseDelegate(this.OnSceneTutorialChanged));
                 }
                 else
                 {
-                    TutorialNotice.Show(new Vector3(0f, -285f * CommFuc.GetCurScreenDelta().y, -25f), Data.GetStringName(StringName.SceneTutorial1, null), string.Empty, true, new TutorialNotice.OnTutorialNoticeCloseDelegate(this.OnSceneTutorialChanged));
+                    TutorialNotice.Show(new Vector3(0f, -285f * CommFuc.GetCurScreenDelta().y, Constant.NoticeLayer), Data.GetStringName(StringName.SceneTutorial1, null), string.Empty, true, new TutorialNotice.OnTutorialNoticeCloseDelegate(this.OnSceneTutorialChanged));
                 }
                 SaveData.Go2NextSceneTutorialStage();
                 break;
@@ -333,7 +333,7 @@ public class UIHome : BaseScene
                 this.camera3D.depth = 0f;
                 this.ShowGoBeforeMask(this.fightBtn.gameObject, this.fightBtn.transform.position.z);
                 ArrowCtrl.Show(this.fightBtn.transform.position + new Vector3(15f, ((float)this.fightBtn.height / 2f + 35f) * CommFuc.GetCurScreenDelta().y, 0f), true);
-                TutorialNotice.Show(new Vector3(0f, 200f, -25f), Data.GetStringName(StringName.SceneTutorial3, null), Data.GetStringName(StringName.SceneTutorial3_Tips, null), false, null);
+                TutorialNotice.Show(new Vector3(0f, 200f, Constant.NoticeLayer), Data.GetStringName(StringName.SceneTutorial3, null), Data.GetStringName(StringName.SceneTutorial3_Tips, null), false, null);
                 SaveData.Go2NextSceneTutorialStage();
                 break;
         }

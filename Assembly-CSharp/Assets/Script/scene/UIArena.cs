@@ -71,7 +71,7 @@ public class UIArena : BaseScene
         {
 
             SaveData.Go2NextSceneTutorialStage();
-            TutorialNotice.Show(new Vector3(0f, -250f, -25f), Data.GetStringName(StringName.SceneTutorial4), Data.GetStringName(StringName.SceneTutorial4_Tips), false, null);
+            TutorialNotice.Show(new Vector3(0f, -250f, Constant.NoticeLayer), Data.GetStringName(StringName.SceneTutorial4), Data.GetStringName(StringName.SceneTutorial4_Tips), false, null);
             Mask.Show();
             roomBtn[0].transform.position = new Vector3(roomBtn[0].transform.position.x, roomBtn[0].transform.position.y, -30f);
             ArrowCtrl.Show(roomBtn[0].transform.position + new Vector3(0, (roomBtn[0].height / 2 + 30) * CommFuc.GetCurScreenDelta().y, 0f), true);
@@ -80,7 +80,7 @@ public class UIArena : BaseScene
         if (fc.IsInTutorial())
         {
             Mask.Show();
-            TutorialNotice.Show(new Vector3(0f, 250f, -25f), Data.GetStringName(StringName.FightTutorial9), Data.GetStringName(StringName.FightTutorial9_Tips), false, FinishFightTutorial);
+            TutorialNotice.Show(new Vector3(0f, 250f, Constant.NoticeLayer), Data.GetStringName(StringName.FightTutorial9), Data.GetStringName(StringName.FightTutorial9_Tips), false, FinishFightTutorial);
             Vector3 vTemp = helpBtn.transform.position;
             vTemp.z = -22f;
             helpBtn.transform.position = vTemp;

@@ -656,7 +656,7 @@ public class UIFight: BaseScene
 		switch(tutorialStage)
 		{
 			case 1:
-				TutorialNotice.Show(new Vector3(0, 270, -25), Data.GetStringName(StringName.FightTutorial2), string.Empty, true, OnFightTutorialChanged);
+				TutorialNotice.Show(new Vector3(0, 270, Constant.NoticeLayer), Data.GetStringName(StringName.FightTutorial2), string.Empty, true, OnFightTutorialChanged);
 				
 				GameObject helpBg =  (GameObject)GameObject.Instantiate(Resources.Load("prefab/Object/SimpleSprite")) as GameObject;
 				
@@ -682,7 +682,7 @@ public class UIFight: BaseScene
 				MsgBoxMgr.Show(MsgBoxType.MsgBox_Fight4Choose, new string[]{Data.GetStringName(StringName.YouDiamondRate)},
 					GiveUp, new string[]{},  null, ChooseClip);
 				
-				TutorialNotice.Show(new Vector3(0, 300, -25), Data.GetStringName(StringName.FightTutorial3), Data.GetStringName(StringName.FightTurorial3_Tips));
+				TutorialNotice.Show(new Vector3(0, 300, Constant.NoticeLayer), Data.GetStringName(StringName.FightTutorial3), Data.GetStringName(StringName.FightTurorial3_Tips));
 				
 				GameObject c4Btn = FindObjInMsgBox("c4Btn");
 				ShowMaskHighLightWithObj(c4Btn, c4Btn.transform.parent.gameObject, true);
@@ -695,7 +695,7 @@ public class UIFight: BaseScene
 			
 			case 3:
 				
-				TutorialNotice.Show(new Vector3(0, 300, -25), Data.GetStringName(StringName.FightTutorial4), Data.GetStringName(StringName.FightTurorial4_Tips));
+				TutorialNotice.Show(new Vector3(0, 300, Constant.NoticeLayer), Data.GetStringName(StringName.FightTutorial4), Data.GetStringName(StringName.FightTurorial4_Tips));
 		
 				for(int i = 0; i < 3; i++)
 				{
@@ -727,7 +727,7 @@ public class UIFight: BaseScene
 			
 			case 5:
 				ClearSelectedCards();
-				TutorialNotice.Show(new Vector3(0, 300, -25), Data.GetStringName(StringName.FightTutorial5), Data.GetStringName(StringName.FightTurorial4_Tips));
+				TutorialNotice.Show(new Vector3(0, 300, Constant.NoticeLayer), Data.GetStringName(StringName.FightTutorial5), Data.GetStringName(StringName.FightTurorial4_Tips));
 
 				GameObject okBtn1 = FindObjInMsgBox("okBtn");
 				ShowMaskHighLightWithObj(okBtn1.transform.parent.gameObject, okBtn1.transform.parent.gameObject);
@@ -745,7 +745,7 @@ public class UIFight: BaseScene
 				break;
 			
 			case 6:
-				TutorialNotice.Show(new Vector3(0, 300, -25), Data.GetStringName(StringName.FightTutorial6), string.Empty);
+				TutorialNotice.Show(new Vector3(0, 300, Constant.NoticeLayer), Data.GetStringName(StringName.FightTutorial6), string.Empty);
 				
 				GameObject c4Btn2 = FindObjInMsgBox("c4Btn");
 				ShowMaskHighLightWithObj(c4Btn2, c4Btn2.transform.parent.gameObject, true);
@@ -761,10 +761,10 @@ public class UIFight: BaseScene
 				break;
 			
 			case 7:
-				mosterMask[0] = Mask.Show(new Vector3(0, 315 * CommFuc.GetCurScreenDelta().y, -20), new Vector3(Screen.width, 350 * CommFuc.GetCurScreenDelta().y));
-				mosterMask[1] = Mask.Show(new Vector3(0, -315 * CommFuc.GetCurScreenDelta().y, -20), new Vector3(Screen.width, 350 * CommFuc.GetCurScreenDelta().y));
+				mosterMask[0] = Mask.Show(new Vector3(0, 315 * CommFuc.GetCurScreenDelta().y, Constant.MaskLayer), new Vector3(Screen.width, 350 * CommFuc.GetCurScreenDelta().y));
+				mosterMask[1] = Mask.Show(new Vector3(0, -315 * CommFuc.GetCurScreenDelta().y, Constant.MaskLayer), new Vector3(Screen.width, 350 * CommFuc.GetCurScreenDelta().y));
 			
-				TutorialNotice.Show(new Vector3(0, 250, -25), Data.GetStringName(StringName.FightTutorial7), string.Empty, true, OnMosterFightConfirmInTutorial);
+				TutorialNotice.Show(new Vector3(0, 250, Constant.NoticeLayer), Data.GetStringName(StringName.FightTutorial7), string.Empty, true, OnMosterFightConfirmInTutorial);
 			
 				break;
 			case 8:
@@ -790,7 +790,7 @@ public class UIFight: BaseScene
 				
 				ShowMaskHighLightWithObj(null, null);
 				
-				TutorialNotice.Show(new Vector3(0, 250, -25), Data.GetStringName(StringName.FightTutorial8), string.Empty, true, Go2Arena);
+				TutorialNotice.Show(new Vector3(0, 250, Constant.NoticeLayer), Data.GetStringName(StringName.FightTutorial8), string.Empty, true, Go2Arena);
 			
 				break;
 		}
@@ -1301,7 +1301,7 @@ public class UIFight: BaseScene
 		if(fc.IsInTutorial())
 		{
 			//喊开始吧
-			TutorialNotice.Show(new Vector3(0, 250, -25), Data.GetStringName(StringName.FightTutorial1), string.Empty, true, OnFightTutorialChanged);
+			TutorialNotice.Show(new Vector3(0, 250, Constant.NoticeLayer), Data.GetStringName(StringName.FightTutorial1), string.Empty, true, OnFightTutorialChanged);
 		}
 		else
 		{

@@ -8,7 +8,7 @@ public class Mask : BasePrefab {
 		SimpleSprite sp = go.GetComponent<SimpleSprite>();
 		sp.width  = Screen.width;
 		sp.height = Screen.height;
-		go.transform.position = new Vector3(0, 0, -20);
+		go.transform.position = new Vector3(0, 0, Constant.MaskLayer);
 		
 		BoxCollider bc = go.collider as BoxCollider;
 		bc.size = new Vector3(Screen.width, Screen.height, 1f);
@@ -22,7 +22,7 @@ public class Mask : BasePrefab {
 		SimpleSprite sp = go.GetComponent<SimpleSprite>();
 		sp.width  = size.x;
 		sp.height = size.y;
-		go.transform.position = new Vector3(pos.x, pos.y, -20);
+		go.transform.position = new Vector3(pos.x, pos.y, Constant.MaskLayer);
 		BoxCollider bc = go.collider as BoxCollider;
 		bc.size = size;
 
