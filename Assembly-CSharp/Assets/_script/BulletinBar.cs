@@ -14,7 +14,7 @@ public class BulletinBar : MonoBehaviour
 		gameObject.transform.localScale = global.scale;
 		bg.gameObject.transform.localScale = global.scale;
 		for (int i = 0; i < posY.Length; ++i) {
-			posY[i] = posY[i] * Screen.height / 960;
+			posY[i] = posY[i] * Screen.height / Constant.ScreenHeight;
 		}
 		DontDestroyOnLoad(gameObject);
 		DontDestroyOnLoad(bg.gameObject);

@@ -148,8 +148,8 @@ public class UIAvatar : BaseScene
     IEnumerator CreateAvatarObject()
     {
 
-        int rand = Random.Range(0, 9);
-        for (int i = 0; i < 9; i++)
+        int rand = Random.Range(0, Fenvorix.Const.maxIcon);
+        for (int i = 0; i < Fenvorix.Const.maxIcon; i++)
         {
             Vector3 pos = Utility.objectMgr.GetPosition(PosLayout.Horizontal, new Vector2(-200f * @global.scale.x, 280f * @global.scale.y), i, 3, 200f*@global.scale.x, -200f*@global.scale.y);
 

@@ -293,7 +293,7 @@ public class UIFight: BaseScene
 			{
 				ShowEffectOnCard(selfCards[i].gameObject);
 			}
-			else if(type == ToolType.KeekCard && fc.CanUseTool(type, 5 + i) == FightComponent.ToolRefuseReason.CanUse && enemyCards[i].IsBack())
+			else if(type == ToolType.KeekCard && fc.CanUseTool(type, Const.c_HandCardCount + i) == FightComponent.ToolRefuseReason.CanUse && enemyCards[i].IsBack())
 			{		
 				ShowEffectOnCard(enemyCards[i].gameObject);
 			}
@@ -485,7 +485,7 @@ public class UIFight: BaseScene
 			Rect rect = new Rect(startPos.x, startPos.y, enemyCards[i].ps.width, enemyCards[i].ps.height);
 			if(rect.Contains(target))			
 			{
-				return i + 5;
+				return i + Const.c_HandCardCount;
 			}
 		}
 		
@@ -502,7 +502,7 @@ public class UIFight: BaseScene
 		}
 		
 		medalList.Clear();
-		int maxCount = 7;
+		int maxCount = Constant.MaxShowAwardNumber;
 		if(maxCount > gameData.info.showAwardList.Count)
 		{
 			maxCount = gameData.info.showAwardList.Count;
@@ -517,7 +517,7 @@ public class UIFight: BaseScene
 	void ShowEnemeyQuestAward()
 	{
 		float y = Screen.height == 800 ? 210 : 230;
-		int maxCount = 7;
+		int maxCount = Constant.MaxShowAwardNumber;
 		if(maxCount > gameData.enemyInfo.showAwardList.Count)
 		{
 			maxCount = gameData.enemyInfo.showAwardList.Count;

@@ -6,9 +6,9 @@ public class CommFuc
 	{
 		float k=10000;
         Vector2 delta;
-        delta.x = Screen.width * k / 640f;
+        delta.x = Screen.width * k / Constant.ScreenWidth;
         delta.x = delta.x / k ;
-		delta.y = Screen.height * k/ 960f;
+		delta.y = Screen.height * k/ Constant.ScreenHeight;
 		delta.y = delta.y / k ;		
         return delta;
 	}

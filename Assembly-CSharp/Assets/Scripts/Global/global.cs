@@ -29,7 +29,7 @@ public class @global : MonoBehaviour {
 		instance = this;
         if (Application.platform == RuntimePlatform.Android || Application.isEditor)
         {
-            global.scale = new Vector3(Screen.width * 1.0f / 640f, Screen.height * 1.0f / 960f, 1);
+            global.scale = new Vector3(Screen.width * 1.0f / Constant.ScreenWidth, Screen.height * 1.0f / Constant.ScreenHeight, 1);
         }
 		if (Application.platform == RuntimePlatform.IPhonePlayer) {
             DisableLockScreen();

@@ -7,8 +7,8 @@ public class CamCtrl : MonoBehaviour
 	{
 		Camera.main.orthographicSize = Screen.height / 2;
 
-		int widthMax = 640;
-		int heightMax = 960;
+		int widthMax = Constant.ScreenWidth;
+		int heightMax = Constant.ScreenHeight;
 		//横屏状态-调整camera
 		if (Screen.width > widthMax)
 		{
