@@ -64,7 +64,7 @@ public class UIHome : BaseScene
 
     private Vector3 goldInitPos;
 
-    private float value;
+    private float goldInitPosY;
 
     private GameObject showGO;
 
@@ -120,17 +120,17 @@ public class UIHome : BaseScene
     {
         if (Screen.height == 800 || Screen.height == 854)
         {
-            this.value = 250f;
+            this.goldInitPosY = 250f;
         }
         else if (Screen.height == 960)
         {
-            this.value = 240f;
+            this.goldInitPosY = 240f;
         }
         else
         {
-            this.value = 180f;
+            this.goldInitPosY = 180f;
         }
-        this.goldInitPos = new Vector3(250f, this.value * CommFuc.GetCurScreenDelta().y, 5f);
+        this.goldInitPos = new Vector3(250f, this.goldInitPosY * CommFuc.GetCurScreenDelta().y, 5f);
         this.SetGameObjectSize();
         this.InitBaseContent();
         base.InvokeRepeating("ScaleBag", 0.1f, 0.1f);
@@ -138,7 +138,7 @@ public class UIHome : BaseScene
 
     private void InitGameObject()
     {
-        this.userData = (((Li.OnlineGame.Client.GameClient)FenvorixClient.GameClientSingleton.Instance()).dataComponent as FenvorixClient.GameData);
+        this.userData = FenvorixClient.GameClientSingleton.Instance().dataComponent as FenvorixClient.GameData;
     }
 
     private void InitBaseContent()
@@ -213,10 +213,10 @@ public class UIHome : BaseScene
 
     private void RefreshQuestList()
     {
-        GameObject gameObject = GameObject.Find(HomeForms.GetCurForm().ToString());
-        if (gameObject != null)
+        GameObject form = GameObject.Find(HomeForms.GetCurForm().ToString());
+        if (form != null)
         {
-            gameObject.SendMessage("RefreshItem");
+            form.SendMessage("RefreshItem");
         }
     }
 
@@ -235,10 +235,10 @@ public class UIHome : BaseScene
 
     public void LoadQuestAndDestroySelf()
     {
-        GameObject gameObject = GameObject.Find(HomeForms.GetCurForm().ToString());
-        if (gameObject != null)
+        GameObject form = GameObject.Find(HomeForms.GetCurForm().ToString());
+        if (form != null)
         {
-            UnityEngine.Object.Destroy(gameObject);
+            UnityEngine.Object.Destroy(form);
         }
         Utility.SendMsgTo("global", "LoadQuest");
     }
@@ -277,15 +277,15 @@ public class UIHome : BaseScene
     private void ShowQuestAward()
     {
         this.HideAllQuestAward();
-        float num = (float)((Screen.height != 800) ? -265 : -250);
-        int num2 = 7;
-        if (num2 > this.userData.info.showAwardList.Count)
+        float posY = (Screen.height != 800) ? -265 : -250;
+        int medalCount = Constant.MaxShowAwardNumber;
+        if (medalCount > this.userData.info.showAwardList.Count)
         {
-            num2 = this.userData.info.showAwardList.Count;
+            medalCount = this.userData.info.showAwardList.Count;
         }
-        for (int i = 0; i < num2; i++)
+        for (int i = 0; i < medalCount; i++)
         {
-            this.medalList.Add(MedalCtrl.Show(true, new Vector3((float)((290 - i * 50) * CommFuc.GetCurScreenDelta().x), num * CommFuc.GetCurScreenDelta().y, 0f), i, "medal", string.Empty, true));
+            this.medalList.Add(MedalCtrl.Show(true, new Vector3((290 - i * 50) * CommFuc.GetCurScreenDelta().x, posY * CommFuc.GetCurScreenDelta().y, 0f), i, "medal", string.Empty, true));
         }
     }
 
@@ -413,20 +413,20 @@ public class UIHome : BaseScene
             }
             else if (ptr.hitInfo.collider.gameObject.name == "avatar")
             {
-                float num;
+                float offsetY;
                 if (Screen.height == 800 || Screen.height == 960)
                 {
-                    num = -200f;
+                    offsetY = -200f;
                 }
                 else if (Screen.height == 854)
                 {
-                    num = -230f;
+                    offsetY = -230f;
                 }
                 else
                 {
-                    num = -150f;
+                    offsetY = -150f;
                 }
-                InfoBox.Show(this.userData.info, new Vector3(-80f, num * CommFuc.GetCurScreenDelta().y, -30f), true);
+                InfoBox.Show(this.userData.info, new Vector3(-80f, offsetY * CommFuc.GetCurScreenDelta().y, -30f), true);
             }
         }
     }
@@ -435,10 +435,10 @@ public class UIHome : BaseScene
     {
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
         {
-            GameObject gameObject = GameObject.Find("bubble");
-            if (gameObject != null)
+            GameObject bubble = GameObject.Find("bubble");
+            if (bubble != null)
             {
-                UnityEngine.Object.Destroy(gameObject);
+                UnityEngine.Object.Destroy(bubble);
             }
             UnityEngine.Object.Destroy(this.goDiamondArrow);
             Utility.audioPlayer.PlaySnd("sound/button");
@@ -505,15 +505,15 @@ public class UIHome : BaseScene
 
     private void ShowUpGradeEffect()
     {
-        float num = 1.3f;
-        GameObject gameObject = base.InstanceObject("prefab/Effect/upgrade");
-        gameObject.name = "UpgradeEffect";
-        gameObject.transform.parent = this.dz.transform;
-        gameObject.transform.localPosition = new Vector3(-2f, -4f, 35f);
-        gameObject.transform.localEulerAngles = new Vector3(270f, 180f, 0f);
-        gameObject.transform.localScale = 1.2f * Vector3.one;
-        UnityEngine.Object.Destroy(gameObject, num);
-        base.Invoke("CreateNewCastle", num - 0.3f);
+        float effectTime = 1.3f;
+        GameObject effect = base.InstanceObject("prefab/Effect/upgrade");
+        effect.name = "UpgradeEffect";
+        effect.transform.parent = this.dz.transform;
+        effect.transform.localPosition = new Vector3(-2f, -4f, 35f);
+        effect.transform.localEulerAngles = new Vector3(270f, 180f, 0f);
+        effect.transform.localScale = 1.2f * Vector3.one;
+        UnityEngine.Object.Destroy(effect, effectTime);
+        base.Invoke("CreateNewCastle", effectTime - 0.3f);
         Utility.audioPlayer.PlaySnd("sound/levelup");
     }
 
@@ -533,16 +533,16 @@ public class UIHome : BaseScene
         {
             this.ShowBubbleTips();
             this.ShowQuestAward();
-            float num = (Screen.height != 800) ? (((float)this.topBtn[0].height - 2f) * CommFuc.GetCurScreenDelta().x) : 40f;
-            this.topPanel.gameObject.transform.position = new Vector3(0f, num, 0f);
-            this.bottomPanel.gameObject.transform.position = new Vector3(0f, -num, 0f);
+            float panelY = (Screen.height != 800) ? ((this.topBtn[0].height - 2f) * CommFuc.GetCurScreenDelta().x) : 40f;
+            this.topPanel.gameObject.transform.position = new Vector3(0f, panelY, 0f);
+            this.bottomPanel.gameObject.transform.position = new Vector3(0f, -panelY, 0f);
         }
         else
         {
-            GameObject gameObject = GameObject.Find("bubble");
-            if (gameObject != null)
+            GameObject bubble = GameObject.Find("bubble");
+            if (bubble != null)
             {
-                UnityEngine.Object.Destroy(gameObject);
+                UnityEngine.Object.Destroy(bubble);
             }
             if (this.goDiamondArrow != null)
             {
@@ -610,22 +610,22 @@ public class UIHome : BaseScene
     {
         DateTime dateTime = this.timerStart;
         dateTime = dateTime.AddHours(1.0);
-        dateTime = dateTime.AddMinutes((double)(-(double)((int)dateTime.Minute)));
-        dateTime = dateTime.AddSeconds((double)(-(double)((int)dateTime.Second)));
-        dateTime = dateTime.AddMilliseconds((double)(-dateTime.Millisecond));
+        dateTime = dateTime.AddMinutes(-dateTime.Minute);
+        dateTime = dateTime.AddSeconds(-dateTime.Second);
+        dateTime = dateTime.AddMilliseconds(-dateTime.Millisecond);
         TimeSpan timeSpan = dateTime - DateTime.Now;
         if (timeSpan > TimeSpan.Zero)
         {
-            string text = (timeSpan.Hours >= 10) ? timeSpan.Hours.ToString() : ("0" + timeSpan.Hours);
-            string text2 = (timeSpan.Minutes >= 10) ? timeSpan.Minutes.ToString() : ("0" + timeSpan.Minutes);
-            string text3 = (timeSpan.Seconds >= 10) ? timeSpan.Seconds.ToString() : ("0" + timeSpan.Seconds);
+            string hours = (timeSpan.Hours >= 10) ? timeSpan.Hours.ToString() : ("0" + timeSpan.Hours);
+            string minutes = (timeSpan.Minutes >= 10) ? timeSpan.Minutes.ToString() : ("0" + timeSpan.Minutes);
+            string seconds = (timeSpan.Seconds >= 10) ? timeSpan.Seconds.ToString() : ("0" + timeSpan.Seconds);
             this.moneyRemain.Text = string.Concat(new string[]
 			{
-				text,
+				hours,
 				":",
-				text2,
+				minutes,
 				":",
-				text3
+				seconds
 			});
         }
         else
@@ -656,8 +656,7 @@ public class UIHome : BaseScene
             Utility.audioPlayer.PlaySnd("sound/reveive");
             this.getGoldIcon.SetActiveRecursively(false);
             this.getGoldIcon.transform.localPosition = this.goldInitPos;
-            Vector3 pos = new Vector3(0f, 230f, 0f);
-            this.ShowTips(Data.GetStringName(StringName.UGainMoney, this.userData.castleProduct.ToString()), pos, 5f);
+            this.ShowTips(Data.GetStringName(StringName.UGainMoney, this.userData.castleProduct.ToString()), new Vector3(0f, 230f, 0f), 5f);
             this.userData.GetCastleProduct();
             this.RefreshInfo();
             this.RefreshProduct(true);
@@ -668,12 +667,11 @@ public class UIHome : BaseScene
 
     private void ShowTips(string str, Vector3 pos, float destroyTime)
     {
-        GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("prefab/Object/text")) as GameObject;
-        gameObject.transform.position = pos;
-        CommFuc.ReSizeGameObject(gameObject, true, false);
-        SpriteText component = gameObject.GetComponent<SpriteText>();
-        component.Text = str;
-        UnityEngine.Object.Destroy(gameObject, destroyTime);
+        GameObject tips = UnityEngine.Object.Instantiate(Resources.Load("prefab/Object/text")) as GameObject;
+        tips.transform.position = pos;
+        CommFuc.ReSizeGameObject(tips, true, false);
+        tips.GetComponent<SpriteText>().Text = str;
+        UnityEngine.Object.Destroy(tips, destroyTime);
     }
 
     private void ShowQuestFinishTips()
@@ -683,8 +681,8 @@ public class UIHome : BaseScene
             this.psShake.transform.parent = this.topBtn[1].transform;
             this.psShake.transform.localPosition = Vector3.back;
             base.InvokeRepeating("Shaking", 0.3f, 0.3f);
-            GameObject gameObject = BubbleTips.Show(this.topBtn[0].transform.position + new Vector3(54f, -170f * CommFuc.GetCurScreenDelta().y, 0f), Data.GetStringName(StringName.UHaveNewMedalToExchange, null), true, 0);
-            UnityEngine.Object.Destroy(gameObject, 3f);
+            GameObject bubble = BubbleTips.Show(this.topBtn[0].transform.position + new Vector3(54f, -170f * CommFuc.GetCurScreenDelta().y, 0f), Data.GetStringName(StringName.UHaveNewMedalToExchange, null), true, 0);
+            UnityEngine.Object.Destroy(bubble, 3f);
         }
         else
         {
@@ -696,16 +694,16 @@ public class UIHome : BaseScene
     {
         if (this.userData.info.CanUpgradeLevel() || this.userData.info.CanUpgradeRank())
         {
-            GameObject gameObject = null;
+            GameObject bubble = null;
             if (this.userData.info.CanUpgradeLevel())
             {
-                gameObject = BubbleTips.Show(this.topBtn[0].transform.position + new Vector3((float)(54 * CommFuc.GetCurScreenDelta().x), (float)(-170 * CommFuc.GetCurScreenDelta().y), 0f), Data.GetStringName(StringName.UrCastleCanBeUpgrade, null), true, 0);
+                bubble = BubbleTips.Show(this.topBtn[0].transform.position + new Vector3(54 * CommFuc.GetCurScreenDelta().x, -170 * CommFuc.GetCurScreenDelta().y, 0f), Data.GetStringName(StringName.UrCastleCanBeUpgrade, null), true, 0);
             }
             else
             {
-                gameObject = BubbleTips.Show(this.topBtn[0].transform.position + new Vector3((float)(54 * CommFuc.GetCurScreenDelta().x), (float)(-170 * CommFuc.GetCurScreenDelta().y), 0f), Data.GetStringName(StringName.UcanUpgradeRank, null), true, 0);
+                bubble = BubbleTips.Show(this.topBtn[0].transform.position + new Vector3(54 * CommFuc.GetCurScreenDelta().x, -170 * CommFuc.GetCurScreenDelta().y, 0f), Data.GetStringName(StringName.UcanUpgradeRank, null), true, 0);
             }
-            UnityEngine.Object.Destroy(gameObject, 5f);
+            UnityEngine.Object.Destroy(bubble, 5f);
         }
         this.RefreshShake();
     }
@@ -759,10 +757,9 @@ public class UIHome : BaseScene
     private void SetGameObjectSize()
     {
         CommFuc.ReSizeGameObject(base.gameObject, false, false);
-        float num = (float)((Screen.height != 800) ? CommFuc.GetCurScreenDelta().x : CommFuc.GetCurScreenDelta().y);
-        float num2 = (Screen.height != 800) ? (((float)this.topBtn[0].height - 2f) * CommFuc.GetCurScreenDelta().x) : 40f;
-        this.topPanel.gameObject.transform.position = new Vector3(0f, num2, 0f);
-        this.bottomPanel.gameObject.transform.position = new Vector3(0f, -num2, 0f);
+        float panelY = (Screen.height != 800) ? ((this.topBtn[0].height - 2f) * CommFuc.GetCurScreenDelta().x) : 40f;
+        this.topPanel.gameObject.transform.position = new Vector3(0f, panelY, 0f);
+        this.bottomPanel.gameObject.transform.position = new Vector3(0f, -panelY, 0f);
         this.goMoneyBag.transform.position = new Vector3(-280f * CommFuc.GetCurScreenDelta().x, -250f * CommFuc.GetCurScreenDelta().y, 0f);
         this.caslteLev.gameObject.transform.position = new Vector3(150f * CommFuc.GetCurScreenDelta().x, 300f * CommFuc.GetCurScreenDelta().y, 0f);
         this.moneyRemain.gameObject.transform.position = new Vector3(199f * CommFuc.GetCurScreenDelta().x, 255f * CommFuc.GetCurScreenDelta().y, 0f);
