@@ -308,8 +308,8 @@ public class UIHome : BaseScene
         switch (SaveData.sceneTutorialStage)
         {
             case 0:
-                this.maskGo[0] = Mask.Show(new Vector3(0f, 390f * CommFuc.GetCurScreenDelta().y, -20f), new Vector3((float)Screen.width, 180f * CommFuc.GetCurScreenDelta().y));
-                this.maskGo[1] = Mask.Show(new Vector3(0f, -390f * CommFuc.GetCurScreenDelta().y, -20f), new Vector3((float)Screen.width, 180f * CommFuc.GetCurScreenDelta().y));
+                this.maskGo[0] = Mask.Show(new Vector3(0f, 390f * CommFuc.GetCurScreenDelta().y, Constant.MaskLayer), new Vector3(Screen.width, 180f * CommFuc.GetCurScreenDelta().y));
+                this.maskGo[1] = Mask.Show(new Vector3(0f, -390f * CommFuc.GetCurScreenDelta().y, Constant.MaskLayer), new Vector3(Screen.width, 180f * CommFuc.GetCurScreenDelta().y));
                 if (Screen.height == 1280)
                 {
                     TutorialNotice.Show(new Vector3(0f, -200f * CommFuc.GetCurScreenDelta().y, Constant.NoticeLayer), Data.GetStringName(StringName.SceneTutorial1, null), string.Empty, true, new TutorialNotice.OnTutorialNoticeCloseDelegate(this.OnSceneTutorialChanged));
