@@ -71,8 +71,8 @@ public class UIFight: BaseScene
 	private int tutorialStage;
 	
 	private bool bNeedClickFirstx8 = false;
-	float value1;
-	float value2;
+	float selfInfoBoxY;
+	float enemyInfoBoxY;
 	
 	private Vector3 posSelf = new Vector3(-2.4f, -16.7f, 20f);
 	private Vector3 posEnemy = new Vector3(0.9f, -12f, 20f);
@@ -647,7 +647,7 @@ public class UIFight: BaseScene
 		RefreshCombo(myCombo * mySelfCombo, enemyComb * enemySelfCombo);
 	}
 	
-	float tempValue = 0;
+	float sideOffsetY = 0;
 	
 	void OnFightTutorialChanged()
 	{
@@ -904,35 +904,35 @@ public class UIFight: BaseScene
 			{
 				if(UnityEngine.Screen.height == 800)
 				{
-					value1 = -45;
+					selfInfoBoxY = -45;
 				}
 				else if(UnityEngine.Screen.height == 854)
 				{
-					value1 = -82;
+					selfInfoBoxY = -82;
 				}
 				else if(UnityEngine.Screen.height == 960 || UnityEngine.Screen.height == 1280)
 				{
-					value1 = -83;
+					selfInfoBoxY = -83;
 				}
 				
-				InfoBox.Show(gameData.info, new Vector3(-80 * CommFuc.GetCurScreenDelta().x, value1, -40), true );
+				InfoBox.Show(gameData.info, new Vector3(-80 * CommFuc.GetCurScreenDelta().x, selfInfoBoxY, -40), true );
 			}
 			else if( ptr.hitInfo.collider.gameObject.name == "enemyAvatar" )
 			{
 				if(UnityEngine.Screen.height == 800)
 				{
-					value2 = -10;
+					enemyInfoBoxY = -10;
 				}
 				else if(UnityEngine.Screen.height == 854)
 				{
-					value2 = 29;
+					enemyInfoBoxY = 29;
 				}
 				else if(UnityEngine.Screen.height == 960 || UnityEngine.Screen.height == 1280)
 				{
-					value2 = 27;
+					enemyInfoBoxY = 27;
 				}
 				
-				InfoBox.Show(gameData.enemyInfo, new Vector3(120, value2, -40), false );
+				InfoBox.Show(gameData.enemyInfo, new Vector3(120, enemyInfoBoxY, -40), false );
 			}
 			else if( ptr.hitInfo.collider.gameObject.name == "helpBtn" )
 			{
@@ -1694,13 +1694,13 @@ public class UIFight: BaseScene
 	void AutoHoldCards()
 	{
 		cardsSelected.Clear();
-		CardsValue min = Card.CalcCardsValue(Card.SortCopyCards(gameData.myState.cards));
+		CardsValue handValue = Card.CalcCardsValue(Card.SortCopyCards(gameData.myState.cards));
 		
 		for(int i = 0; i < gameData.myState.cards.Length; i++)
 		{
-			for(int j = 0; j < min.valCards.Count; j++)
+			for(int j = 0; j < handValue.valCards.Count; j++)
 			{	
-				if(gameData.myState.cards[i] == min.valCards[j])
+				if(gameData.myState.cards[i] == handValue.valCards[j])
 				{
 					cardsSelected.Add(i);
 					break;
@@ -1977,13 +1977,13 @@ public class UIFight: BaseScene
 	
 	void SetGameObjectSize()
 	{	
-		tempValue = UnityEngine.Screen.height == 800 ? 47 : 75;
-		float tempFightPanelValue  = UnityEngine.Screen.height == 1280 ? -17 : -16;
+		sideOffsetY = UnityEngine.Screen.height == 800 ? 47 : 75;
+		float fightPanelY  = UnityEngine.Screen.height == 1280 ? -17 : -16;
 		CommFuc.ReSizeGameObject(gameObject, false, false);
 		
-		enemyGameObject.transform.position = new Vector3(0, tempValue * CommFuc.GetCurScreenDelta().y, 0);
-		selfGameObject.transform.position = new Vector3(0, -tempValue * CommFuc.GetCurScreenDelta().y, 0);
-		fightPanel.transform.position = new Vector3(0, tempFightPanelValue * CommFuc.GetCurScreenDelta().y, 24.1f);
-		cardFather[0].transform.position = new Vector3(0, -tempValue * CommFuc.GetCurScreenDelta().y, cardFather[0].transform.position.z);
+		enemyGameObject.transform.position = new Vector3(0, sideOffsetY * CommFuc.GetCurScreenDelta().y, 0);
+		selfGameObject.transform.position = new Vector3(0, -sideOffsetY * CommFuc.GetCurScreenDelta().y, 0);
+		fightPanel.transform.position = new Vector3(0, fightPanelY * CommFuc.GetCurScreenDelta().y, 24.1f);
+		cardFather[0].transform.position = new Vector3(0, -sideOffsetY * CommFuc.GetCurScreenDelta().y, cardFather[0].transform.position.z);
 	}
 }
