@@ -39,7 +39,7 @@ public class GoldFlyToWiner : BaseEffect {
 	
 	void SummonGold() 
 	{
-		GameObject go = GameObject.Instantiate((UnityEngine.Object)prefabGold, 
+		GameObject go = GameObject.Instantiate(prefabGold, 
 		                                       posFrom + new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), 0), 
 		                                       Quaternion.identity) as GameObject;
 		go.transform.localScale = new Vector3(0.05f, 0.05f, 0.05f);

@@ -23,7 +23,7 @@ public class UIAvatar : BaseScene
 
     private void Awake()
     {
-        camera.orthographicSize = (float)(Screen.height / 2);
+        camera.orthographicSize = Screen.height / 2;
         InitGameObject();
     }
 

@@ -61,14 +61,14 @@ public class MsgBox_Fight4Choose : MsgBoxBase
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
         {
             Utility.audioPlayer.PlaySnd("sound/button");
-            choose((int)((IEZDragDrop)ptr.targetObj).Data);
+            choose((int)ptr.targetObj.Data);
             Destroy(gameObject);
         }
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP || ptr.evt == POINTER_INFO.INPUT_EVENT.MOVE || ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)
         {
             for (int i = 0; i < btn.Length; i++)
             {
-                if ((int)((IEZDragDrop)ptr.targetObj).Data == i)
+                if ((int)ptr.targetObj.Data == i)
                 {
 
                     cBtnTxt[i].transform.localPosition = new Vector3(pos[i].x,pos[i].y-1,pos[i].z);
@@ -79,7 +79,7 @@ public class MsgBox_Fight4Choose : MsgBoxBase
         {
             for (int i = 0; i < btn.Length; i++)
             {
-                if ((int)((IEZDragDrop)ptr.targetObj).Data == i)
+                if ((int)ptr.targetObj.Data == i)
                 {
                     cBtnTxt[i].transform.localPosition = pos[i];
                 }

@@ -54,7 +54,7 @@ public class UIArena : BaseScene
         //如果货币不足则进行提示到商店购买
         if (!userData.CanEnterRoom(1))
         {
-            MsgBox_HomeInfo.Show(new string[] { Data.GetStringName(StringName.MoneyOff, ((UserShortInfo)userData.info).money.ToString()) }, GetAlmAndGoShop, OnGetAlms, Data.GetStringName(StringName.BuyDiamond), false);
+            MsgBox_HomeInfo.Show(new string[] { Data.GetStringName(StringName.MoneyOff, userData.info.money.ToString()) }, GetAlmAndGoShop, OnGetAlms, Data.GetStringName(StringName.BuyDiamond), false);
         }
         else
         {
@@ -292,7 +292,7 @@ public class UIArena : BaseScene
     {
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
         {
-            curRoom = (int)((IEZDragDrop)ptr.targetObj).Data;
+            curRoom = (int)ptr.targetObj.Data;
             if (userData.info.GetQuestState(69) == QuestState.NotFinished && curRoom == 1)
             {
                 roomBtn[0].transform.position = new Vector3(roomBtn[0].transform.position.x, roomBtn[0].transform.position.y, 
@@ -312,7 +312,7 @@ public class UIArena : BaseScene
 
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.MOVE || ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)
         {
-            int idx = (int)((IEZDragDrop)ptr.targetObj).Data - 1;
+            int idx = (int)ptr.targetObj.Data - 1;
             arenaName[idx].PlayAnim(@global.GetLangIdx(), 1);
             arenaName[idx].PauseAnim();
             btnTitle[idx].transform.localPosition = new Vector3(btnTitlePos[idx].x + 2, btnTitlePos[idx].y - 4, btnTitlePos[idx].z);
@@ -322,7 +322,7 @@ public class UIArena : BaseScene
         }
         else if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP || ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE || ptr.evt == POINTER_INFO.INPUT_EVENT.MOVE_OFF || ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE_OFF)
         {
-            int idx = (int)((IEZDragDrop)ptr.targetObj).Data - 1;
+            int idx = (int)ptr.targetObj.Data - 1;
             arenaName[idx].PlayAnim(@global.GetLangIdx(), 0);
             arenaName[idx].PauseAnim();
             btnTitle[idx].transform.localPosition = btnTitlePos[idx];
@@ -358,7 +358,7 @@ public class UIArena : BaseScene
 
     private void EnterRoom()
     {
-        if(((UserShortInfo)userData.info).money < userData.GetRoomInfo(curRoom).minMoneyLimit)
+        if(userData.info.money < userData.GetRoomInfo(curRoom).minMoneyLimit)
         {
             MsgBox_HomeInfo.Show(new String[] { "\n" + Data.GetStringName(StringName.NotEnoughtDiamond2ExploreArena) + Data.GetStringName(StringName.UNeedDiamond2Support, userData.GetRoomInfo(curRoom).minMoneyLimit.ToString()) }, Go2HomeOpenShop, null, Data.GetStringName(StringName.BuyDiamond), false);
         }

@@ -140,7 +140,7 @@ public class UIFight: BaseScene
 	
 	void InitGameObject()
 	{
-		mosterFight = gameObject.GetComponent<MosterFight>() as MosterFight;
+		mosterFight = gameObject.GetComponent<MosterFight>();
 	
 		gameData = GameClientSingleton.Instance().FindComponent("GameData") as FenvorixClient.GameData;
 		
@@ -214,7 +214,7 @@ public class UIFight: BaseScene
 			//again 
 			ClearEffectOnCard();
 			
-			pressId = (int)( (IEZDragDrop)ptr.targetObj ).Data;
+			pressId = (int)ptr.targetObj.Data;
 			toolEffects[pressId].gameObject.SetActiveRecursively(false);
 			PressOnTools(pressId);
 		}
@@ -244,8 +244,7 @@ public class UIFight: BaseScene
 			
 			if(ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 			{
-				int no = (int)( (IEZDragDrop)ptr.targetObj ).Data;
-				ShowToolHelp(no);
+				ShowToolHelp((int)ptr.targetObj.Data);
 			}
 		}
 	}
@@ -658,7 +657,7 @@ public class UIFight: BaseScene
 			case 1:
 				TutorialNotice.Show(new Vector3(0, 270, Constant.NoticeLayer), Data.GetStringName(StringName.FightTutorial2), string.Empty, true, OnFightTutorialChanged);
 				
-				GameObject helpBg =  (GameObject)GameObject.Instantiate(Resources.Load("prefab/Object/SimpleSprite")) as GameObject;
+				GameObject helpBg =  GameObject.Instantiate(Resources.Load("prefab/Object/SimpleSprite")) as GameObject;
 				
 				CommFuc.ReSizeGameObject(helpBg, false, true);
 				
@@ -666,7 +665,7 @@ public class UIFight: BaseScene
 				
 				float valueY  = Screen.height == 800 ? -170 : -172;
 				helpBg.transform.position = new Vector3(100 * CommFuc.GetCurScreenDelta().x, valueY * CommFuc.GetCurScreenDelta().y, - 30);
-				SimpleSprite ss = helpBg.GetComponent<SimpleSprite>() as SimpleSprite;	
+				SimpleSprite ss = helpBg.GetComponent<SimpleSprite>();	
 				Utility.textureMgr.ResetSimpleSprite(ss, global.isEngDevice() ? "bg/rule_en" : "bg/rule", false);	
 				
 				
@@ -1959,9 +1958,8 @@ public class UIFight: BaseScene
 		
 		if(obj != null)
 		{
-			GameObject tempGo = obj;
-			highLightGoList.Add(tempGo);
-			tempGo.transform.parent = showLayer.transform;
+			highLightGoList.Add(obj);
+			obj.transform.parent = showLayer.transform;
 		}
 		
 		//change present father

@@ -54,11 +54,11 @@ public class UnityGameView : MonoBehaviour, FenvorixView, Li.OnlineGame.Client.I
 		}
 		else if(num<0)
 		{
-		    MsgBoxMgr.Show(MsgBoxType.Home_NormalInfo, new string[]{"\n" + Data.GetStringName((int)StringName.GameVerUpdateTip)}, OnVerUpdated);
+		    MsgBoxMgr.Show(MsgBoxType.Home_NormalInfo, new string[]{"\n" + Data.GetStringName(StringName.GameVerUpdateTip)}, OnVerUpdated);
 		}
 		else 
 		{
-		    MsgBoxMgr.Show(MsgBoxType.Home_NormalInfo, new string[]{"\n" + Data.GetStringName((int)StringName.ServerInMaintenance)}, OnVerPublishing);
+		    MsgBoxMgr.Show(MsgBoxType.Home_NormalInfo, new string[]{"\n" + Data.GetStringName(StringName.ServerInMaintenance)}, OnVerPublishing);
 		}
 	}
 	
@@ -94,13 +94,13 @@ public class UnityGameView : MonoBehaviour, FenvorixView, Li.OnlineGame.Client.I
 	{
 		if(Affiche.ServerInMaintenance())
 		{
-		    MsgBoxMgr.Show(MsgBoxType.MsgBox_LoginError, new string[]{"\n" + Data.GetStringName((int)StringName.ServerInMaintenance)}, OnMsgBoxMainteranceOk);
+		    MsgBoxMgr.Show(MsgBoxType.MsgBox_LoginError, new string[]{"\n" + Data.GetStringName(StringName.ServerInMaintenance)}, OnMsgBoxMainteranceOk);
 		}
 		else {
 			Utility.Log ("Connect fail times = " + connectFailTimes);
 			connectFailTimes ++;
 			if(connectFailTimes > 10){
-			    MsgBoxMgr.Show(MsgBoxType.MsgBox_LoginError, new string[]{"\n" + Data.GetStringName((int)StringName.ConnectFail)}, OnMsgBoxOk);
+			    MsgBoxMgr.Show(MsgBoxType.MsgBox_LoginError, new string[]{"\n" + Data.GetStringName(StringName.ConnectFail)}, OnMsgBoxOk);
 			}else {
 			    StartConnectServer();
 		    }
