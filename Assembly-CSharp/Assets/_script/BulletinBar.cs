@@ -110,8 +110,8 @@ public class BulletinBar : MonoBehaviour
 			break;
 		case BulletinId.GainAward:
 			str = Data.GetStringName(154, bul.strparam);
-			QuestInfo gateInfo = StaticData.dictQuest[bul.nParam];
-			str = str.Replace("[I]", Data.GetStringName(gateInfo.iconName - 1));
+			QuestInfo questInfo = StaticData.dictQuest[bul.nParam];
+			str = str.Replace("[I]", Data.GetStringName(questInfo.iconName - 1));
 			break;
 		}
 		return str;

@@ -148,7 +148,7 @@ public class UIAvatar : BaseScene
     IEnumerator CreateAvatarObject()
     {
 
-        int rand = Random.Range(0, Fenvorix.Const.maxIcon);
+        int randIdx = Random.Range(0, Fenvorix.Const.maxIcon);
         for (int i = 0; i < Fenvorix.Const.maxIcon; i++)
         {
             Vector3 pos = Utility.objectMgr.GetPosition(PosLayout.Horizontal, new Vector2(-200f * @global.scale.x, 280f * @global.scale.y), i, 3, 200f*@global.scale.x, -200f*@global.scale.y);
@@ -166,9 +166,9 @@ public class UIAvatar : BaseScene
             ps.avatar.spriteMesh.Init();
             ps.avatar.uvsInitialized = false;
             
-        	if (i == rand)
+        	if (i == randIdx)
         	{ 
-        		SetIconId(rand+1, goAvatar);
+        		SetIconId(randIdx+1, goAvatar);
 			}
 			  
             yield return null;

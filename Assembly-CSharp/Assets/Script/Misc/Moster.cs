@@ -248,20 +248,20 @@ public class Moster : BasePrefab
     }
 
     static bool m_bHurt = true;
-    float iCount = 0.0f;
+    float hurtTimer = 0.0f;
     private void Attack()
     {
         if (m_bHurt)
         {
-            iCount += Time.deltaTime;
-            if (iCount > 0.5f)
+            hurtTimer += Time.deltaTime;
+            if (hurtTimer > 0.5f)
             {
                 int iRnd = m_bWin ? 6 : 2;
                 if (UnityEngine.Random.Range(0, iRnd) == 0)
                 {
                     HurtEffect.ShowHurtNum(gameObject, UnityEngine.Random.Range(10, 100).ToString());
                 }
-                iCount = 0;
+                hurtTimer = 0;
             }
         }
         PlayAni(model, "atk");

@@ -10,10 +10,10 @@ public class MsgBoxMgr : MonoBehaviour
         MsgBox_Fight4Choose.MsgBoxChooseItemDelegate chooseCallBack = null, int _timer = 0, int tipsTime = 0, MsgBox_FightChangeCard.MsgBoxTipDelegate tipsCallBack = null
         , bool win = false, string btnTxt = "", int winType = 0)
     {
-        GameObject tempMsgBoxtemp = GameObject.Find("MsgBox");
-        if (tempMsgBoxtemp != null)
+        GameObject oldMsgBox = GameObject.Find("MsgBox");
+        if (oldMsgBox != null)
         {
-            Destroy(tempMsgBoxtemp.transform.parent != null ? tempMsgBoxtemp.transform.parent.gameObject : tempMsgBoxtemp);
+            Destroy(oldMsgBox.transform.parent != null ? oldMsgBox.transform.parent.gameObject : oldMsgBox);
         }
 
         GameObject msgBox = Instantiate(Resources.Load("prefab/MsgBox/" + type)) as GameObject;
@@ -67,10 +67,10 @@ public class MsgBoxMgr : MonoBehaviour
 
     public static GameObject Show(Vector3 pos, MsgBoxType type, string[] content1, MsgBoxBase.MsgBoxConfirmDelegate okCallBack = null, string[] content2 = null)
     {
-        GameObject tempMsgBoxtemp = GameObject.Find("MsgBox");
-        if (tempMsgBoxtemp != null)
+        GameObject oldMsgBox = GameObject.Find("MsgBox");
+        if (oldMsgBox != null)
         {
-            Destroy(tempMsgBoxtemp.transform.parent != null ? tempMsgBoxtemp.transform.parent.gameObject : tempMsgBoxtemp);
+            Destroy(oldMsgBox.transform.parent != null ? oldMsgBox.transform.parent.gameObject : oldMsgBox);
         }
 
         GameObject msgBox = Instantiate(Resources.Load("prefab/MsgBox/" + type)) as GameObject;

@@ -93,7 +93,7 @@ public class MsgBox_HomeInfo : MsgBoxBase
 		cancel = cancelCallBack;
 	}
 	//为用户提供的显示方法
-	private static GameObject tepGameObject;
+	private static GameObject boxParent;
     public void InitWithFormat2(string[] content, MsgBoxConfirmDelegate okCallBack, MsgBoxCancelDelegate cancelCallBack, string btnTxt, bool showGoldIcon)
     {
         SetBackground(MsgBg.Fight);
@@ -110,25 +110,25 @@ public class MsgBox_HomeInfo : MsgBoxBase
 	
 	public static void Show(string[] content, MsgBoxConfirmDelegate okCallBack, MsgBoxCancelDelegate cancelCallBack,string btnTxt, bool showGoldIcon)
 	{
-		if (tepGameObject != null)
+		if (boxParent != null)
 		{
-			Destroy(tepGameObject);
+			Destroy(boxParent);
 		}
-		tepGameObject = new GameObject();
+		boxParent = new GameObject();
 		
-		GameObject tep = UnityEngine.GameObject.Find("MsgBox");
-		if (tep != null)
+		GameObject oldBox = UnityEngine.GameObject.Find("MsgBox");
+		if (oldBox != null)
 		{
-			Destroy (tep);
+			Destroy (oldBox);
 		}
 		
 		GameObject obj = Instantiate(Resources.Load("prefab/MsgBox/" + MsgBoxType.MsgBox_HomeInfo.ToString())) as GameObject;
 		
 		obj.name = "MsgBox";
 		obj.transform.localPosition = new Vector3(0, 0, -25);
-		obj.transform.parent = tepGameObject.transform;
-		CommFuc.ReSizeGameObject(tepGameObject, true, false);
-		MsgBox_HomeInfo tep1 = obj.GetComponent<MsgBox_HomeInfo>();
-        tep1.InitWithFormat2(content, okCallBack, cancelCallBack,btnTxt,showGoldIcon);
+		obj.transform.parent = boxParent.transform;
+		CommFuc.ReSizeGameObject(boxParent, true, false);
+		MsgBox_HomeInfo box = obj.GetComponent<MsgBox_HomeInfo>();
+        box.InitWithFormat2(content, okCallBack, cancelCallBack,btnTxt,showGoldIcon);
 	}
 }

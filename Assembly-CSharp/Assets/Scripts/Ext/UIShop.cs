@@ -33,7 +33,7 @@ public class UIShop : HomeForms {
 
 	void Start()
 	{
-		ag.BringIn();
+		formPanel.BringIn();
 		InitBaseContent();
 	}
 	

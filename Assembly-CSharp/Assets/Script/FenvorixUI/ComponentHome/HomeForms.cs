@@ -3,11 +3,11 @@ using UnityEngine;
 public class HomeForms : BasePrefab {
 	
 	protected static HomeForm curForm = HomeForm.Null;
-	protected UIPanel ag;
+	protected UIPanel formPanel;
 	
 	public void InitPanel()
 	{
-		ag = gameObject.GetComponent<UIPanel>();
+		formPanel = gameObject.GetComponent<UIPanel>();
 	}
 	
 	public static HomeForm GetCurForm()
@@ -37,7 +37,7 @@ public class HomeForms : BasePrefab {
 	
 	protected void DestroyForm()
 	{
-		ag.Dismiss();
+		formPanel.Dismiss();
 		GameObject.Destroy(transform.parent.gameObject,0.5f);
 		curForm = HomeForm.Null;
 		UIHome.instance.ShowBanner(true);

@@ -61,9 +61,9 @@ public class InfoBox : BasePrefab {
 		GameObject go = Instantiate(Resources.Load("prefab/MsgBox/other/InfoBox")) as GameObject;
 		go.GetComponent<InfoBox>().SetInfo(iInfo, down);
 		go.transform.localPosition = pos;
-		GameObject go2 = new GameObject();
-		go.transform.parent = go2.transform;
-		CommFuc.ReSizeGameObject(go2);
+		GameObject parent = new GameObject();
+		go.transform.parent = parent.transform;
+		CommFuc.ReSizeGameObject(parent);
 		return go;
 	}
 	

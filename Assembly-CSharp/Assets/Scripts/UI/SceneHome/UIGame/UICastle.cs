@@ -76,7 +76,7 @@ public class UICastle : HomeForms
     // Use this for initialization
     void Start()
     {
-        ag.BringIn();
+        formPanel.BringIn();
         InitBaseContent();
         StartCoroutine(ShowArrow());
     }
