@@ -123,8 +123,7 @@ public class MedalInfo : BasePrefab
         GameObject camera = GameObject.Find("2D_Main Camera");
         if (camera != null)
         {
-            Camera temp = camera.GetComponent<Camera>();
-            psBg.renderCamera = temp;
+            psBg.renderCamera = camera.GetComponent<Camera>();
         }
         
         btnMore.Text = Data.GetStringName(StringName.MoreXunZhang);

@@ -28,8 +28,7 @@ public class MsgBoxBase : BasePrefab
         GameObject camera = GameObject.Find("2D_Main Camera");
         if (camera != null)
         {
-            Camera temp = camera.GetComponent<Camera>();
-            bg.renderCamera = temp;
+            bg.renderCamera = camera.GetComponent<Camera>();
         }
     }
 

@@ -24,8 +24,7 @@ public class UIShop : HomeForms {
 
 		string prefabPath = global.isCnDevice() ? "prefab/Object/shopBtn/btn" : "prefab/Object/shopBtn/eng/btn";
 		for(int i = 0; i < 2; ++i){
-			int idx = i + 1;
-			btn[i] = (Instantiate(Resources.Load(prefabPath + idx)) as GameObject).GetComponent<UIRadioBtn>();
+			btn[i] = (Instantiate(Resources.Load(prefabPath + (i + 1))) as GameObject).GetComponent<UIRadioBtn>();
 			btn[i].transform.parent = gameObject.transform;
 			btn[i].transform.localPosition += new Vector3(0, 0, 1);
 		}
