@@ -267,9 +267,9 @@ public class UIHome : BaseScene
 
     private void HideAllQuestAward()
     {
-        foreach (GameObject current in this.medalList)
+        foreach (GameObject medal in this.medalList)
         {
-            UnityEngine.Object.Destroy(current);
+            UnityEngine.Object.Destroy(medal);
         }
         this.medalList.Clear();
     }
